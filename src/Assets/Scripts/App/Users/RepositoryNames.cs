@@ -1,0 +1,7 @@
+namespace App.Users
+{
+	public static class RepositoryNames
+	{
+		public const string Heroes = "Heroes";
+	}
+}

@@ -1,0 +1,8 @@
+namespace ClientFramework.App
+{
+	public enum ActionType
+	{
+		Update = 0,
+		LateUpdate = 1
+	}
+}

@@ -1,0 +1,7 @@
+namespace ClientFramework.Lobby
+{
+	public enum LobbyEventType
+	{
+		BattlesInfoChanged 							= 20301,
+	}
+}

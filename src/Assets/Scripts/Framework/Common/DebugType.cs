@@ -1,0 +1,8 @@
+namespace Framework.Common
+{
+    public enum DebugType
+    {
+        Temp,
+        Net
+    }
+}

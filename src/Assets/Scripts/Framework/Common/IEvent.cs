@@ -1,0 +1,7 @@
+namespace Framework.Common
+{
+    public interface IEvent
+    {
+	    int eventType { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Framework.Common
+{
+    public interface IHaveEvents
+    {
+	    EventMessenger eventMessenger { get; }
+    }    
+}

@@ -1,0 +1,11 @@
+namespace Framework.Common.Tasks
+{
+    public enum TaskState
+    {
+	    NotStarted,
+	    Running,
+	    Complete,
+	    Failed,
+	    Disposed
+    }
+}

@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.Linq;
+using Framework.GameCore.Data;
+using Games.Common.Data;
+using Games.Common.Data.Actions;
+using Games.Common.Sim;
+using Games.M3W.Data.Actions;
+using Games.M3W.Data.Skills;
+using Games.M3W.Data.Skills.ApplyData;
+using Games.M3W.Data.Static;
+
+namespace Games.M3W.Sim.Skills
+{
+    public class DamageAreaSkill : SkillBase
+    {
+        public DamageAreaSkill(SkillType type, Player player) : base(type, player) { }
+
+        public override bool Apply(SkillApplyDataBase applyData)
+        {
+            var cellSkillApplyData = (CellSkillApplyData) applyData;
+
+            var staticGameData = _player.gameSimulation.staticGameData;
+            var results = new List<CellActionResult>();
+
+            for (var i = 0; i < 3; i++)
+            for (var j = 0; j < 3; j++)
+            {
+                var cell = _player.gameSimulation.board.GetCell(cellSkillApplyData.cellPoint.x - 1 + j, cellSkillApplyData.cellPoint.z - 1 + i);
+                if (cell == null || cell.element == null)
+                    continue;
+
+                var cellResult = new CellActionResult {cellPoint = new CellPoint(cell.column, cell.row)};
+                results.Add(cellResult);
+                
+                var unit = (Unit) cell.element;
+                ShortUnitData unitData = null;
+                if (unit.unitType.grade > 0)
+                {
+                    var grade = unit.unitType.grade - 1;
+                    var color = unit.unitType.color;
+                    var unitType = staticGameData.unitTypes.Values.FirstOrDefault(ut => ut.grade == grade && ut.color == color);
+                    if (unitType != null)
+                    {
+                        unitData = new ShortUnitData(unit, new CellPoint(cell.column, cell.row));
+                        unitData.unitType = unitType.id;
+                    }
+                }
+
+                _player.gameSimulation.FreeElement(cell.element);
+                cell.element = null;
+
+                if (unitData != null)
+                {
+                    var unit2 = _player.gameSimulation.CreateUnit(unitData);
+                    cell.element = unit2;
+                    cellResult.newElement = unit2.GetData();
+                }
+            }
+
+            var data = new DamageAreaSkillApplyActionData
+            {
+                playerId = _player.id,
+                skillId = type.id,
+                visTime = type.visTime,
+                cellResults = results
+            };
+
+            _player.gameSimulation.AddAction(data, type.visTime);
+
+            _player.gameSimulation.ShiftElements();
+
+            return true;
+        }
+    }
+}

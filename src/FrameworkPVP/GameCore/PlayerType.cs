@@ -1,0 +1,9 @@
+namespace Framework.GameCore
+{
+    public enum PlayerType : byte
+    {
+        Nobody = 0,
+        Player,
+        AI,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Framework.GameCore
+{
+    public enum SimObjectState
+    {
+        NotInit = 0,
+        Initialized,
+        Active,
+        Disposing,
+        Disposed
+    }
+}

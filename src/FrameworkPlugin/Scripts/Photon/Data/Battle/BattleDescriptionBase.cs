@@ -1,0 +1,56 @@
+using ProtoBuf;
+using System.Collections.Generic;
+using Framework.GameCore.Data;
+
+namespace Framework.Photon.Data.Battle
+{
+    [ProtoContract]
+    public class BattleDescriptionBase 
+    {
+        [ProtoMember(6)]
+        public string gameType;
+
+        [ProtoMember(1)]
+        public string battleName;
+
+        [ProtoMember(2)]
+        public BattleRulesBase rules;
+
+        [ProtoMember(4, IsRequired = false)]
+        public Dictionary<string, PlayerDescriptionBase> players = new Dictionary<string, PlayerDescriptionBase>();
+		
+		public BattleDescriptionBase()
+		{
+		}
+
+        public virtual BattleDescriptionBase MakeClone()
+        {
+            BattleDescriptionBase clone = new BattleDescriptionBase();
+            CopyParameters(clone);
+            return clone;
+        }
+
+        protected virtual void CopyParameters(BattleDescriptionBase target)
+        {
+            BattleDescriptionBase battleTarget = target as BattleDescriptionBase;
+            battleTarget.battleName = battleName;
+            battleTarget.gameType = gameType;
+            battleTarget.rules = rules.MakeClone();
+
+			if (players != null) 
+            {
+				battleTarget.players = new Dictionary<string, PlayerDescriptionBase>();
+				foreach(var userId in players.Keys)
+				{
+					battleTarget.players[userId] = players[userId].MakeClone();
+				}
+			}
+		}
+
+        public override string ToString()
+        {
+            return string.Format("[{0} gameType={1}, battleName={2}]",
+                                 GetType().Name, gameType, battleName);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Games.Common.Data
+{
+    public enum GameCommandType : byte
+    {
+        Unknown = 0,
+        Surrender,
+        SkipTurn,
+        Swap,
+        ApplySkill
+    }
+}

@@ -1,0 +1,10 @@
+using Framework.GameCore.Data;
+using Games.Common.Data;
+
+namespace Games.Common
+{
+    public interface IM3Element
+    {
+        ElementColor GetColor();
+    }
+}
