@@ -19,10 +19,10 @@ namespace App.DB
 		{
 			switch(protoOpRequest.opCode)
 			{
-			case OpCodes.Login:
+			case (byte)CommonOpCode.Login:
 				HandleLoginRequest(protoOpRequest);
 				break;
-			case OpCodes.GetUserData:
+			case (byte)CommonOpCode.GetUserData:
 				HandleGetUserDataRequest(protoOpRequest);
 				break;
 			default:

@@ -11,7 +11,7 @@ namespace Framework.Photon.Responses
 
 		public CreatePveBattleOpResponse()
 		{
-			opCode = (byte)eOperationCode.CreateBattleLobby;
+			opCode = (byte)LobbyOpCode.CreatePveBattle;
 		}
 
 		public override ProtoOperationResponse MakeClone()

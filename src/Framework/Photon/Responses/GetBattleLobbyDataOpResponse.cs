@@ -11,7 +11,7 @@ namespace Framework.Photon.Responses
 
 		public GetBattleLobbyDataOpResponse()
 		{
-			opCode = (byte)eOperationCode.CreateBattleLobby;
+			opCode = (byte)LobbyOpCode.GetBattleLobbyData;
 		}
 
 		public override ProtoOperationResponse MakeClone()

@@ -17,7 +17,7 @@ namespace Framework.Photon.Responses
 
 		public GetCurrentBattlesOpResponse()
 		{
-			opCode = (byte)eOperationCode.GetBattles;
+			opCode = (byte)LobbyOpCode.GetCurrentBattles;
 		}
 
 		public override ProtoOperationResponse MakeClone()

@@ -12,7 +12,7 @@ namespace Framework.Photon.Responses
 
 		public JoinRoomOpResponse()
 		{
-			opCode = (byte)eOperationCode.JoinRoom;
+			opCode = (byte)CommonOpCode.JoinRoom;
 		}
 
 		public override ProtoOperationResponse MakeClone()

@@ -12,7 +12,7 @@ namespace Framework.Photon.Responses
 
 		public LeaveRoomOpResponse()
 		{
-			opCode = (byte)eOperationCode.LeaveRoom;
+			opCode = (byte)CommonOpCode.LeaveRoom;
 		}
 
 		public override ProtoOperationResponse MakeClone()

@@ -31,6 +31,11 @@ namespace Framework.Photon
 		/// <summary>
 		/// Игра завершена
 		/// </summary>
-		Finished
+		Finished,
+
+		/// <summary>
+		/// Состояние по умолчанию (то же, что Closed)
+		/// </summary>
+		Default = Closed
 	}
 }

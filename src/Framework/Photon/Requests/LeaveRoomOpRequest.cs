@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace Framework.Photon.Requests
+{
+	[ProtoContract]
+	public class LeaveRoomOpRequest : ProtoOperationRequest
+	{
+		public LeaveRoomOpRequest()
+		{
+			opCode = (byte)CommonOpCode.LeaveRoom;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Framework.Photon
+{
+	public enum ServerReturnCodes
+	{
+		OK = 0
+	}
+}
