@@ -3,12 +3,10 @@
 using System;
 using System.Collections.Generic;
 using ClientFramework.Battles;
-using ClientFramework.Battles.Data;
 using ClientFramework.UI.Screens;
 using ClientFramework.UI.Windows;
 using Framework;
 using Framework.Common;
-using Framework.Common.Reflection;
 using Framework.Common.Tasks;
 using Framework.GameCore;
 using Framework.GameCore.Data;
@@ -20,7 +18,6 @@ using GameVis.Common.PlayerControls;
 using GameVis.Common.UI;
 using UnityEngine;
 using UnityEngine.UI;
-using Debug = Framework.Debug;
 
 #endregion
 
@@ -124,13 +121,13 @@ namespace GameVis.Common
 		{
 			switch (actionData.type)
 			{
-			case M3ActionType.Swap:
+			case (byte)GameActionType.Swap:
 				return new SwapActionView(actionData, this);
-			case M3ActionType.Match:
+			case (byte)GameActionType.Match:
 				return new MatchActionView(actionData, this);
-			case M3ActionType.Shift:
+			case (byte)GameActionType.Shift:
 				return new ShiftActionView(actionData, this);
-			case M3ActionType.Fill:
+			case (byte)GameActionType.Fill:
 				return new FillActionView(actionData, this);
 			default:
 				throw new NotImplementedException();
@@ -355,8 +352,8 @@ namespace GameVis.Common
 			}
 
 			actionQueue = new ActionQueue(this);
-			actionQueue.eventMessenger.AddListener((int)CoreEvent.Complete, OnActionQueueComplete);
-			actionQueue.eventMessenger.AddListener((int)CoreEvent.Failed, OnActionQueueFailed);
+			actionQueue.eventMessenger.AddListener((int)TaskEventType.TaskComplete, OnActionQueueComplete);
+			actionQueue.eventMessenger.AddListener((int)TaskEventType.TaskFailed, OnActionQueueFailed);
 			actionQueue.HandleActions(actionDataList);
 			state = VisState.ShowTurn;
 		}
@@ -375,8 +372,8 @@ namespace GameVis.Common
 			}
 
 			battleScreen.stateText.text = "Waiting";
-			actionQueue.eventMessenger.RemoveListener((int)CoreEvent.Complete, OnActionQueueComplete);
-			actionQueue.eventMessenger.RemoveListener((int)CoreEvent.Failed, OnActionQueueFailed);
+			actionQueue.eventMessenger.RemoveListener((int)TaskEventType.TaskComplete, OnActionQueueComplete);
+			actionQueue.eventMessenger.RemoveListener((int)TaskEventType.TaskFailed, OnActionQueueFailed);
 			actionQueue.Dispose();
 			actionQueue = null;
 
@@ -413,8 +410,8 @@ namespace GameVis.Common
 
 			if (actionQueue != null)
 			{
-				actionQueue.eventMessenger.RemoveListener((int)CoreEvent.Complete, OnActionQueueComplete);
-				actionQueue.eventMessenger.RemoveListener((int)CoreEvent.Failed, OnActionQueueFailed);
+				actionQueue.eventMessenger.RemoveListener((int)TaskEventType.TaskComplete, OnActionQueueComplete);
+				actionQueue.eventMessenger.RemoveListener((int)TaskEventType.TaskFailed, OnActionQueueFailed);
 				actionQueue.Dispose();
 				actionQueue = null;
 			}

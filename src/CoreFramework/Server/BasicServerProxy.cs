@@ -149,11 +149,11 @@ namespace ClientFramework.Server
 			isConnected = connected;
 			if (!isConnected) {
 				isAuthenticated = false;
-				eventMessenger.Raise (new SimpleEvent (SimpleEventType.ConnectionError));
+				eventMessenger.Raise (new SimpleEvent ((int)ConnectionEventType.ConnectionError));
 				return;
 			}
 
-			eventMessenger.Raise (new SimpleEvent (SimpleEventType.Connected));
+			eventMessenger.Raise (new SimpleEvent ((int)ConnectionEventType.ConnectionEstablished));
 
 			if (!isAuthenticated && _autoAuthentication) {
 
@@ -184,7 +184,7 @@ namespace ClientFramework.Server
 			this.isAuthenticated = isAuthenticated;
 
 			if (isAuthenticated)
-				eventMessenger.Raise (new SimpleEvent (SimpleEventType.ConnectionAuthenticated));
+				eventMessenger.Raise (new SimpleEvent ((int)ConnectionEventType.ConnectionAuthenticated));
 
 			DebugUtils.Log (DebugType.Temp, "OnAuthenticationResult isAuthenticated=" + isAuthenticated + " isConnected=" + isConnected);
 		}

@@ -24,6 +24,7 @@ namespace Framework.GameCore
     public enum GameState : byte
     {
         NotInit = 0,
+        CreateBattle = NotInit,
         WaitStart,
         WaitCommands,
         ProcessCommand,

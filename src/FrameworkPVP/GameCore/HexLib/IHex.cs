@@ -1,6 +1,4 @@
 using Framework.GameCore.Data;
-using Framework.GameCore.Lib;
-using Framework.GameCore.Sim;
 using System.Collections.Generic;
 
 namespace Framework.GameCore.HexLib

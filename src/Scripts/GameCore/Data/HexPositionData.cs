@@ -1,6 +1,7 @@
 using System;
 using Framework.Common;
 using Framework.GameCore.Data;
+using Framework.GameCore.HexLib;
 using ProtoBuf;
 
 namespace Framework.GameCore.Data

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using Framework.GameCore.Data;
 using System.Collections.Generic;
-using Framework.GameCore.Data.Battle;
 
 namespace Framework.GameCore.HexLib
 {

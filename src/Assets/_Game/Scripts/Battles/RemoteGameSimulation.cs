@@ -2,6 +2,7 @@ using System;
 using Framework.Common;
 using Framework.GameCore;
 using Framework.GameCore.Data;
+using Framework.GameCore.Data.Events;
 using UnityEngine;
 
 namespace ClientFramework.Battles
@@ -19,6 +20,7 @@ namespace ClientFramework.Battles
             timeOffset = _battleMediator.server.serverTimeOffset;
 
             eventMessenger = new EventMessenger();
+            eventMessenger.AddAnyEventListener(OnGameEvent);
         }
 
         public string battleId { get; private set; }
@@ -26,6 +28,26 @@ namespace ClientFramework.Battles
 
         public bool isDisposed { get; private set; }
         public EventMessenger eventMessenger { get; private set; }
+        public GameResultBase gameResult { get; private set; }
+
+        private GameDataBase _gameData;
+
+        // удаленная игра не хранит состояние: данные - из последних событий сервера
+        public GameDataBase GetGameData()
+        {
+            return _gameData;
+        }
+
+        private void OnGameEvent(IEvent @event)
+        {
+            var gameStarted = @event as GameStartedGameEvent;
+            if (gameStarted != null)
+                _gameData = gameStarted.gameData;
+
+            var gameFinished = @event as GameFinishedGameEvent;
+            if (gameFinished != null)
+                gameResult = gameFinished.gameResult;
+        }
 
         public void Connect()
         {

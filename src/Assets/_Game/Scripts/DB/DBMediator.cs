@@ -3,7 +3,6 @@ using ClientFramework.Server;
 using ClientFramework.UI.Windows;
 using Framework.Common;
 using Framework.Photon.Data.Users;
-using Framework.Photon.Events.DB;
 using Framework.Photon.Requests.DB;
 using Framework.Photon.Responses;
 using Framework.Photon.Responses.DB;
@@ -37,8 +36,8 @@ namespace ClientFramework.DB
             serverObject.transform.SetParent(transform);
             _server = CreateServerProxy();
             
-            _server.eventMessenger.AddListener((int) DBEventType.OperationError, OnConnectionError);
-            _server.eventMessenger.AddListener((int) DBEventType.OperationSuccess, OnConnectionEstablished);
+            _server.eventMessenger.AddListener((int) ConnectionEventType.ConnectionError, OnConnectionError);
+            _server.eventMessenger.AddListener((int) ConnectionEventType.ConnectionEstablished, OnConnectionEstablished);
 
             return true;
         }

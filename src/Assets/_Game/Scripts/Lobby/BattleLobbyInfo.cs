@@ -112,7 +112,7 @@ namespace ClientFramework.Lobby
 
             battleInfo.lastShortUpdate = DateTime.Now;
 
-            eventMessenger.Raise(new SimpleEvent((int)LobbyInfoMessageType.Changed));
+            eventMessenger.Raise(new SimpleEvent((int)LobbyEventType.BattlesInfoChanged));
         }
 
         public BattleLobbyInfo UpdateFullBattleLobbyData(BattleLobbyData fullBattleLobbyData)
@@ -162,7 +162,7 @@ namespace ClientFramework.Lobby
             battleInfo.lastShortUpdate = DateTime.Now;
             battleInfo.lastDetailUpdate = DateTime.Now;
 
-            eventMessenger.Raise(new SimpleEvent((int)LobbyInfoMessageType.Changed));
+            eventMessenger.Raise(new SimpleEvent((int)LobbyEventType.BattlesInfoChanged));
 
             return battleInfo;
         }
@@ -190,7 +190,7 @@ namespace ClientFramework.Lobby
                 return;
             }
 
-            eventMessenger.Raise(new SimpleEvent((int)LobbyInfoMessageType.Changed));
+            eventMessenger.Raise(new SimpleEvent((int)LobbyEventType.BattlesInfoChanged));
         }
 
         public void AddOrUpdateLobbyMember(string battleId, RoomMemberData memberData)
@@ -256,7 +256,7 @@ namespace ClientFramework.Lobby
                 battleInfo.userMemberData.currentlyInRoom = memberData.currentlyInRoom;
             }
             
-            eventMessenger.Raise(new SimpleEvent((int)LobbyInfoMessageType.Changed));
+            eventMessenger.Raise(new SimpleEvent((int)LobbyEventType.BattlesInfoChanged));
         }
         
         public void RemoveUserFromLobby(string battleId, string userId)
@@ -292,7 +292,7 @@ namespace ClientFramework.Lobby
                 battleInfo.userMemberData.currentlyInRoom = false;
             }
 
-            eventMessenger.Raise(new SimpleEvent((int)LobbyInfoMessageType.Changed));
+            eventMessenger.Raise(new SimpleEvent((int)LobbyEventType.BattlesInfoChanged));
         }
 
         public void UpdateRoomState(string battleId, RoomState roomState)
@@ -310,7 +310,7 @@ namespace ClientFramework.Lobby
 
             battleInfo.roomState = roomState;
 
-            eventMessenger.Raise(new SimpleEvent((int)LobbyInfoMessageType.Changed));
+            eventMessenger.Raise(new SimpleEvent((int)LobbyEventType.BattlesInfoChanged));
         }
     }
 }

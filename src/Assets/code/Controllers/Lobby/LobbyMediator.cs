@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using ClientFramework.App;
+using ClientFramework.Server;
 using Framework.Common;
 using Framework.Photon;
 using Framework.Photon.Data;
@@ -42,14 +43,14 @@ namespace ClientFramework.Lobby
 			GameObject serverObject = new GameObject ("Server");
 			serverObject.transform.SetParent (transform);
 			_server = serverObject.AddComponent<ClientFramework.Server.ServerProxy> ();
-			_server.eventMessenger.AddListener ((int)SimpleEventType.ConnectionError, OnConnectionError);
-			_server.eventMessenger.AddListener ((int)SimpleEventType.ConnectionAuthenticated, OnConnectionAuthenticated);
+			_server.eventMessenger.AddListener ((int)ConnectionEventType.ConnectionError, OnConnectionError);
+			_server.eventMessenger.AddListener ((int)ConnectionEventType.ConnectionAuthenticated, OnConnectionAuthenticated);
 
 			//setup event handlers
-			_server.eventMessenger.AddListener ((int)CommonEventType.RoomMemberAdded, OnRoomMemberAdded);
-			_server.eventMessenger.AddListener ((int)CommonEventType.RoomMemberRemoved, OnRoomMemberRemoved);
-			_server.eventMessenger.AddListener ((int)CommonEventType.RoomMemberDataChanged, OnRoomMemberDataChanged);
-			_server.eventMessenger.AddListener ((int)CommonEventType.RoomStateChanged, OnRoomStateChanged);
+			_server.eventMessenger.AddListener ((int)CommonEventCode.MemberAdded, OnRoomMemberAdded);
+			_server.eventMessenger.AddListener ((int)CommonEventCode.MemberRemoved, OnRoomMemberRemoved);
+			_server.eventMessenger.AddListener ((int)CommonEventCode.MemberDataChanged, OnRoomMemberDataChanged);
+			_server.eventMessenger.AddListener ((int)CommonEventCode.RoomStateChanged, OnRoomStateChanged);
 
 
 			_server.eventMessenger.AddListener ((int)LobbyEventType.BattleLobbyCreated, OnBattleLobbyCreated);
@@ -353,13 +354,13 @@ namespace ClientFramework.Lobby
 				return;
 
 			//remove event handlers
-			_server.eventMessenger.RemoveListener ((int)SimpleEventType.ConnectionError, OnConnectionError);
-			_server.eventMessenger.RemoveListener ((int)SimpleEventType.ConnectionAuthenticated, OnConnectionAuthenticated);
+			_server.eventMessenger.RemoveListener ((int)ConnectionEventType.ConnectionError, OnConnectionError);
+			_server.eventMessenger.RemoveListener ((int)ConnectionEventType.ConnectionAuthenticated, OnConnectionAuthenticated);
 
-			_server.eventMessenger.RemoveListener ((int)CommonEventType.RoomMemberAdded, OnRoomMemberAdded);
-			_server.eventMessenger.RemoveListener ((int)CommonEventType.RoomMemberRemoved, OnRoomMemberRemoved);
-			_server.eventMessenger.RemoveListener ((int)CommonEventType.RoomMemberDataChanged, OnRoomMemberDataChanged);
-			_server.eventMessenger.RemoveListener ((int)CommonEventType.RoomStateChanged, OnRoomStateChanged);
+			_server.eventMessenger.RemoveListener ((int)CommonEventCode.MemberAdded, OnRoomMemberAdded);
+			_server.eventMessenger.RemoveListener ((int)CommonEventCode.MemberRemoved, OnRoomMemberRemoved);
+			_server.eventMessenger.RemoveListener ((int)CommonEventCode.MemberDataChanged, OnRoomMemberDataChanged);
+			_server.eventMessenger.RemoveListener ((int)CommonEventCode.RoomStateChanged, OnRoomStateChanged);
 
 			_server.eventMessenger.RemoveListener ((int)LobbyEventType.BattleLobbyCreated, OnBattleLobbyCreated);
 

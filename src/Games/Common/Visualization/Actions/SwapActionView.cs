@@ -6,6 +6,7 @@ using GameVis.Common;
 using GameVis.Common.Actions;
 using Games.Common.Data;
 using Games.Common.Data.Actions;
+using ClientFramework;
 using UnityEngine;
 using UnityEngine.UI;
 

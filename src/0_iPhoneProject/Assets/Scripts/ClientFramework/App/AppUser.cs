@@ -22,7 +22,7 @@ namespace ClientFramework.App
 			repository = new Repository ();
 			
 			resources = new ValueCollection ();
-			resources.eventMessenger.AddListener (ValuesCollectionEvent.VALUES_CHANGED, OnResourceChangedEvent);
+			resources.eventMessenger.AddListener ((int)CollectionEvents.ValueChanged, OnResourceChangedEvent);
 		}
 		
 		public void InitAuthData (UserAuthData authData)
@@ -77,7 +77,7 @@ namespace ClientFramework.App
 			}
 			isDisposed = true;
 			
-			resources.eventMessenger.RemoveListener (ValuesCollectionEvent.VALUES_CHANGED, OnResourceChangedEvent);
+			resources.eventMessenger.RemoveListener ((int)CollectionEvents.ValueChanged, OnResourceChangedEvent);
 			resources = null;
 			repository.Dispose ();
 			repository = null;

@@ -1,5 +1,6 @@
 using Framework.Common;
 using Games.Common.AI;
+using Games.Common.Data;
 using Games.Common.Sim;
 using Games.M3F.AI;
 using Games.M3F.Data;

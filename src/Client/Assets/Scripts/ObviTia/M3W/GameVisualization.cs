@@ -75,15 +75,15 @@ namespace GameVis.M3W
 
 		public override GameVis.Common.Actions.ActionView CreateActionView(GameActionData actionData)
 		{
-			switch ((M3ActionType)actionData.type)
+			switch ((GameActionType)actionData.type)
 			{
-				case M3ActionType.MatchAndDamage:
+				case GameActionType.Match:
 					return new GameVis.M3W.Actions.MatchAndDamageActionView(actionData, this);
-				case M3ActionType.AfterMatchFill:
+				case GameActionType.AfterMatchFill:
 					return new GameVis.Common.Actions.AfterMatchFillActionView(actionData, this);
-				case M3ActionType.FillFromTowers:
+				case GameActionType.Fill:
 					return new GameVis.M3W.Actions.FillFromTowersActionView(actionData, this);
-				case M3ActionType.SkillApply:
+				case GameActionType.ApplySkill:
 					return this.GetSkillActionView(actionData);
 			}
 
@@ -143,7 +143,7 @@ namespace GameVis.M3W
 
 			foreach (var playerView in playerViewCollection.playerViews.Values)
 			{
-				foreach (var towerView in playerView.towers)
+				foreach (var towerView in ((PlayerView)playerView).towers)
 				{
 					foreach (var effect in towerView.effects)
 					{
@@ -178,7 +178,7 @@ namespace GameVis.M3W
 
 			foreach (var playerView in playerViewCollection.playerViews.Values)
 			{
-				foreach (var towerView in playerView.towers)
+				foreach (var towerView in ((PlayerView)playerView).towers)
 				{
 					for (int i = 0; i < towerView.effects.Count; i++)
 					{

@@ -33,7 +33,7 @@ namespace Games.M3W.Sim
 
         protected override void CreateGameDataSnapshot()
         {
-            var data = new GameData {rules = rules.MakeClone(), board = board.GetData()};
+            var data = new GameData {rules = (M3BattleRules) rules.MakeClone(), board = board.GetData()};
             data.players = new Dictionary<int, M3PlayerData>();
             foreach (var kv in _players)
                 data.players.Add(kv.Key, kv.Value.GetData());
@@ -92,7 +92,7 @@ namespace Games.M3W.Sim
             if (command.playerId != currentPlayerTurn.id)
                 throw new Exception("command.playerId=" + command.playerId + " currentPlayerTurn=" + currentPlayerTurn.id);
 
-            if (command.type == CommandType.ApplySkill)
+            if (command.type == (byte)GameCommandType.ApplySkill)
             {
                 if (currentPlayerTurn.isTurned)
                     throw new Exception();
@@ -121,7 +121,7 @@ namespace Games.M3W.Sim
         {
             base.AddAction(actionData, visTime);
 
-            if (actionData.type == ActionType.Match)
+            if (actionData.type == (byte)GameActionType.Match)
             {
                 var matchActionData = (MatchActionData) actionData;
                 var currentPlayer = (Player) _players[matchActionData.playerId];

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Framework.GameCore.Data;
+using Games.Common.Data;
 using Games.Common.Sim;
 using Games.M3W.Data;
 using Games.M3W.Data.Skills;

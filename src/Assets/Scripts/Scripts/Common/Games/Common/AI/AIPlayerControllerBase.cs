@@ -1,7 +1,5 @@
 using Framework.Common;
-using Framework.Common.Event;
 using Framework.GameCore.Data.Events;
-using Framework.GameCore.Sim;
 using Games.Common.Sim;
 
 namespace Games.Common.AI {

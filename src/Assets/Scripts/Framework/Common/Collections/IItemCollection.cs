@@ -1,0 +1,8 @@
+using System;
+
+namespace Framework.Common.Collections
+{
+	public interface IItemCollection : IHaveID<string>, IDisposable
+	{
+	}
+}
