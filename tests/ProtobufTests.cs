@@ -11,11 +11,16 @@ using Xunit;
 
 namespace Tests
 {
+	// the bindings are those M3WApplication runs once at its start
+	[Collection("App")]
 	public class ProtobufTests
 	{
+		public ProtobufTests(GameApp app)
+		{
+		}
+
 		static T RoundTrip<T>(T message)
 		{
-			Bindings.Ensure();
 			return ProtobufUtils.DeserializeObject<T>(ProtobufUtils.SerializeObject(message));
 		}
 
@@ -43,21 +48,6 @@ namespace Tests
 			var userBack = (M3WAppUserData)RoundTrip<AppUserData>(user);
 			Assert.Equal("u1", userBack.id);
 			Assert.Equal("RedHero", userBack.heroes[1].type);
-		}
-	}
-
-	// the bindings run once per process, as M3WApplication runs them
-	static class Bindings
-	{
-		static Bindings()
-		{
-			Framework.Photon.ProtobufBindings.Bind();
-			M3WShared.App.ProtobufBindings.Bind();
-			Games.ProtobufBindings.Bind();
-		}
-
-		public static void Ensure()
-		{
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using U = UnityEngine;
-using Games.Common.Data.Static;
 using Framework.Common;
 
 namespace App.Heroes

@@ -3,7 +3,6 @@ using UI = UnityEngine.UI;
 using Uif = ClientFramework.UI;
 using ClientFramework.UI;
 using Ui = UnityEngine.UI;
-using Games.Common.Data.Static;
 
 namespace App.Home
 {

@@ -1,7 +1,6 @@
 using System;
 using ClientFramework.App;
 using ClientFramework.UI;
-using ClientFramework.UI.Elements;
 using U = UnityEngine;
 using UI = UnityEngine.UI;
 using Framework.Common.Collections;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ClientFramework;
-using Framework.Common.Reflection;
 using Framework.Common.Tasks;
 using Framework.GameCore.Data;
 using Games.Common;

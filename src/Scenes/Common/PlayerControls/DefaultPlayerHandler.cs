@@ -1,4 +1,3 @@
-using Framework.GameCore.Controllers;
 using Framework.GameCore.Data;
 using Games.Common;
 using Games.M3W.Data;

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using ClientFramework;
 using ClientFramework.UI;
-using Framework.Common.Event;
-using Framework.GameCore.View;
 using GameVis.M3W.Effects;
 using GameVis.M3W.UI;
 using Games.M3W.Data;
 using Games.M3W.Data.Effects;
-using Games.M3W.Data.Events.Effects;
 using Games.M3W.Data.Static;
 using UnityEngine;
 

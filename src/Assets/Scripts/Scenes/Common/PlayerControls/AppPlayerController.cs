@@ -1,4 +1,3 @@
-using Games.Common.Controllers;
 using Games.Common.Data.Commands;
 using Games.M3W.Data;
 using Games.M3W.Data.Commands;

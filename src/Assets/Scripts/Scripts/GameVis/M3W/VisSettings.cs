@@ -1,6 +1,4 @@
 using ClientFramework;
-using ClientFramework.View;
-using Framework.GameCore.View;
 using GameVis.Common;
 using GameVis.M3W.Effects;
 using Games.Common.Data;

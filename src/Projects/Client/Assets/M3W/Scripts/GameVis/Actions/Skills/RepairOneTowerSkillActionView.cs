@@ -1,15 +1,11 @@
 using System;
 using UnityEngine;
-using Framework.Common.Logs;
-using Framework.Common.Messages;
-using Framework.Common.Pause;
 using Framework.Common.Tasks;
 using ClientFramework;
 using Games.Common.Data.Actions;
 using Games.M3W.Data;
 using Games.M3W.Data.Static;
 using Games.M3W.Data.Actions;
-using Games.M3W.Data.Tiles;
 using GameVis.Common;
 using GameVis.Common.Actions;
 using GameVis.M3W.PlayerControls;

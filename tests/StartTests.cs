@@ -1,0 +1,85 @@
+using System.Diagnostics;
+using System.IO;
+using App;
+using App.Users;
+using Xunit;
+
+namespace Tests
+{
+	[Collection("App")]
+	public class StartTests
+	{
+		private GameApp _app;
+
+		public StartTests(GameApp app)
+		{
+			_app = app;
+		}
+
+		static string CurrentHero()
+		{
+			return ((M3WAppUser)M3WApplication.instance.appUser).currentHero.type.id;
+		}
+
+		[Fact]
+		public void StartsOfflineToTheHomeScreenWithTheUserAndHero()
+		{
+			var screen = _app.Run("show Canvas");
+			Assert.Contains("UserName \"Offline user\"", screen);
+			Assert.Contains("Name \"" + CurrentHero() + "\"", screen);
+			Assert.Contains("Name \"Damage One Unit\"", screen);
+			Assert.Contains("Cost \"4\"", screen);
+			Assert.Equal(4, M3WApplication.instance.appUser.repository.GetColllection<int, App.Heroes.Hero>("Heroes").GetKeys().Count);
+		}
+
+		[Fact]
+		public void SwipeSelectsTheNextHeroAndBack()
+		{
+			_app.Run("drag 600 300 300 300");
+			_app.Run("wait 0.5");
+			Assert.Equal("GreenHero", CurrentHero());
+			Assert.Contains("Name \"GreenHero\"", _app.Run("show HeroInfo"));
+
+			_app.Run("drag 300 300 600 300");
+			_app.Run("wait 0.5");
+			Assert.Equal("RedHero", CurrentHero());
+			Assert.Contains("Name \"RedHero\"", _app.Run("show HeroInfo"));
+		}
+
+		[Fact]
+		public void GoBattleOfflineSaysThereIsNoServer()
+		{
+			_app.Run("click GoBattleButton");
+			Assert.Contains("Message \"Нет подключения к серверу\"", _app.Run("show Canvas"));
+
+			_app.Run("click MessageWindow(Clone)/OkButton");
+			var screen = _app.Run("show Canvas");
+			Assert.DoesNotContain("MessageWindow", screen);
+			Assert.Contains("GoBattleButton", screen);
+		}
+
+		[Theory]
+		[InlineData("wait 1\nquit\n")]
+		[InlineData("wait 1\n")]
+		public void QuitAndEndOfInputDisposeTheApplication(string input)
+		{
+			var start = new ProcessStartInfo("dotnet", "Host.dll")
+			{
+				WorkingDirectory = Path.GetDirectoryName(typeof(Host.Player).Assembly.Location),
+				RedirectStandardInput = true,
+				RedirectStandardOutput = true,
+			};
+			using (var host = Process.Start(start))
+			{
+				host.StandardInput.Write(input);
+				host.StandardInput.Close();
+				var output = host.StandardOutput.ReadToEnd();
+				host.WaitForExit();
+
+				Assert.Contains("OnApplicationQuit", output);
+				Assert.DoesNotContain("Error:", output);
+				Assert.Equal(0, host.ExitCode);
+			}
+		}
+	}
+}
