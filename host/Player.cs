@@ -24,6 +24,8 @@ namespace Host
 		// The scene Unity would load: a camera, a canvas, and the object carrying the game's start behaviour.
 		public void Start()
 		{
+			// the web page that hosted the player: it answers the game's Application.ExternalCall (socialPlatform "fbjs")
+			Facebook.FacebookWebPage.Install();
 			new GameObject("Main Camera").AddComponent<Camera>();
 			GameObject canvas = new GameObject("Canvas");
 			canvas.AddComponent<Canvas>();

@@ -1,5 +1,3 @@
-using System.Diagnostics;
-using System.IO;
 using App;
 using App.Users;
 using Xunit;
@@ -63,23 +61,7 @@ namespace Tests
 		[InlineData("wait 1\n")]
 		public void QuitAndEndOfInputDisposeTheApplication(string input)
 		{
-			var start = new ProcessStartInfo("dotnet", "Host.dll")
-			{
-				WorkingDirectory = Path.GetDirectoryName(typeof(Host.Player).Assembly.Location),
-				RedirectStandardInput = true,
-				RedirectStandardOutput = true,
-			};
-			using (var host = Process.Start(start))
-			{
-				host.StandardInput.Write(input);
-				host.StandardInput.Close();
-				var output = host.StandardOutput.ReadToEnd();
-				host.WaitForExit();
-
-				Assert.Contains("OnApplicationQuit", output);
-				Assert.DoesNotContain("Error:", output);
-				Assert.Equal(0, host.ExitCode);
-			}
+			Assert.Contains("OnApplicationQuit", HostProcess.Run(input));
 		}
 	}
 }

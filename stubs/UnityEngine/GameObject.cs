@@ -81,6 +81,19 @@ namespace UnityEngine
 			components.Add(c);
 		}
 
+		// The first active object in the scene with that name, or null.
+		public static GameObject Find(string name)
+		{
+			foreach (GameObject go in Scene.AllActive())
+			{
+				if (go.name == name)
+				{
+					return go;
+				}
+			}
+			return null;
+		}
+
 		public T AddComponent<T>() where T : Component
 		{
 			T c = (T)Activator.CreateInstance(typeof(T), true);
