@@ -1,5 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
+using App;
+using ClientFramework.Battles;
+using Framework.GameCore.Data;
+using Games.Common.Sim;
+using GameVis.Common;
+using UnityEngine;
 using Xunit;
 
 // the game runs on one thread, as in the player: its shared random generator is not for parallel use
@@ -37,6 +45,71 @@ namespace Tests
 					throw new TimeoutException(Run("show"));
 				player.Frame();
 			}
+		}
+	}
+
+	/// <summary>
+	/// The battle on the screen: finds cells on the screen and plays the player's part through taps
+	/// </summary>
+	public class BattleDriver
+	{
+		private GameApp _app;
+
+		public BattleDriver(GameApp app)
+		{
+			_app = app;
+		}
+
+		public Battle battle { get { return M3WApplication.instance.battleMediator.currentBattle; } }
+		public M3GameSimulationBase sim { get { return (M3GameSimulationBase)battle.simulation; } }
+		public M3GameVisualization vis { get { return (M3GameVisualization)battle.visualization; } }
+		public bool myTurn { get { return battle != null && vis.appPlayerController.isActiveAndEnabled; } }
+
+		public string At(CellPoint cell)
+		{
+			return At(vis.boardView.GetCell(cell).transform.position);
+		}
+
+		public static string At(Vector3 position)
+		{
+			var point = Camera.main.WorldToScreenPoint(position);
+			return (int)Math.Round(point.x) + " " + (int)Math.Round(point.y);
+		}
+
+		public void Tap(CellPoint cell)
+		{
+			_app.Run("tap " + At(cell));
+		}
+
+		public void Start(string button)
+		{
+			_app.Run("click DemoBattles/" + button);
+			_app.WaitFor(() => myTurn);
+		}
+
+		// the player's possible moves on the simulation's board: at least one unit is the player's, as the player's handler wants
+		public List<List<Cell>> Moves()
+		{
+			return sim.board.LookForPossibleMoves()
+				.Where(move => move.Any(Mine))
+				.Where(move => move.All(cell => !(cell.element is Games.M3W.Sim.Unit) || !((Games.M3W.Sim.Unit)cell.element).effects.Any(e => e.type.id == "UnitStun")))
+				.ToList();
+		}
+
+		static bool Mine(Cell cell)
+		{
+			return !(cell.element is Games.M3W.Sim.Unit) || ((Games.M3W.Sim.Unit)cell.element).playerId == 1;
+		}
+
+		// taps a move, the player's own unit first, and waits until the turn comes back or the battle ends
+		public void Play(List<Cell> move)
+		{
+			var first = Mine(move[0]) ? move[0] : move[1];
+			var second = first == move[0] ? move[1] : move[0];
+			Tap(new CellPoint(first.column, first.row));
+			Tap(new CellPoint(second.column, second.row));
+			_app.WaitFor(() => !myTurn);
+			_app.WaitFor(() => myTurn || _app.Run("show Canvas").Contains("Game finished"), 60);
 		}
 	}
 

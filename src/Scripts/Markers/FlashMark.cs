@@ -12,11 +12,11 @@ namespace GameVis.Common.Marks
 	    private Color _fromColor;
 	    private Color _toColor;
 
-	    public FlashMark(Vector3 pos, Color color, float time) : base(pos, new Color(color.r, color.g, color.g, 0f))
+	    public FlashMark(Vector3 pos, Color color, float time) : base(pos, new Color(color.r, color.g, color.b, 0f))
 	    {
 		    _time = 0f;
 		    _maxTime = time;
-		    _fromColor = new Color(color.r, color.g, color.g, 0f);
+		    _fromColor = new Color(color.r, color.g, color.b, 0f);
 		    _toColor = color;
 	    }
 
@@ -40,6 +40,7 @@ namespace GameVis.Common.Marks
 	        if (_time == _maxTime)
 	        {
 		        Complete();
+		        Dispose();
 	        }
         }
 
