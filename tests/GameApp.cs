@@ -81,6 +81,11 @@ namespace Tests
 			_app.Run("tap " + At(cell));
 		}
 
+		public void Drag(CellPoint from, CellPoint to)
+		{
+			_app.Run("drag " + At(from) + " " + At(to));
+		}
+
 		public void Start(string button)
 		{
 			_app.Run("click DemoBattles/" + button);
