@@ -93,7 +93,7 @@ namespace Host
 					case "show":
 						return Show(Rest(line));
 					default:
-						return "unknown command: " + words[0] + " (commands: click PATH, tap X Y, drag X1 Y1 X2 Y2, wait SECONDS, show [PATH], quit)";
+						return "unknown command: " + words[0] + " (commands: click PATH [N], tap X Y, drag X1 Y1 X2 Y2, wait SECONDS, show [PATH], quit)";
 				}
 			}
 			catch (FormatException)
@@ -137,12 +137,23 @@ namespace Host
 			Frame();
 		}
 
+		// PATH may end with a number N: the Nth of the active buttons at that path (buttons of one name, as a row of skill buttons)
 		private string Click(string path)
 		{
+			int index = 1;
+			int space = path.LastIndexOf(' ');
+			if (space > 0 && int.TryParse(path.Substring(space + 1), out index))
+			{
+				path = path.Substring(0, space);
+			}
+			else
+			{
+				index = 1;
+			}
 			foreach (KeyValuePair<string, GameObject> entry in ActiveObjects())
 			{
 				Button button = entry.Value.GetComponent<Button>();
-				if (button == null || !button.isActiveAndEnabled || !EndsWithPath(entry.Key, path))
+				if (button == null || !button.isActiveAndEnabled || !EndsWithPath(entry.Key, path) || --index > 0)
 				{
 					continue;
 				}

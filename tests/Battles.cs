@@ -26,19 +26,20 @@ namespace Tests
 			return new HeroData { type = type, mana = mana, maxMana = Math.Max(mana, 7), manaPerRound = 1, skills = skills.ToList() };
 		}
 
-		public static Games.M3W.Sim.GameSimulation M3W(int columns, int rows, int towerHealth, HeroData hero, bool training = false)
+		// the opponent is the AI, or a second player when given a hero
+		public static Games.M3W.Sim.GameSimulation M3W(int columns, int rows, int towerHealth, HeroData hero, HeroData opponent = null)
 		{
 			var description = new BattleDescriptionBase
 			{
 				gameType = Games.M3W.MagicNumbers.gameType,
 				rules = new BattleRules
 				{
-					boardColumnCount = columns, boardRowCount = rows, towerHealth = towerHealth, training = training,
+					boardColumnCount = columns, boardRowCount = rows, towerHealth = towerHealth,
 					elements = new Dictionary<string, int> { { "RedPawn", 1 }, { "GreenPawn", 1 }, { "BluePawn", 1 }, { "YellowPawn", 1 } }
 				}
 			};
 			description.players.Add("user", new PlayerDescription { userId = "user", userName = "User", type = PlayerType.Player, hero = hero });
-			description.players.Add("ai", new PlayerDescription { userId = "ai", userName = "AI Player", type = PlayerType.AI, hero = Hero("GreenHero", 0) });
+			description.players.Add("ai", new PlayerDescription { userId = "ai", userName = "AI Player", type = opponent == null ? PlayerType.AI : PlayerType.Player, hero = opponent ?? Hero("GreenHero", 0) });
 			var sim = new Games.M3W.Sim.GameSimulation("battle", Games.M3W.Data.Static.StaticGameData.CreateFakeData());
 			sim.Initialize(description);
 			return sim;
@@ -75,6 +76,13 @@ namespace Tests
 		public static void PaintM3W(Games.M3W.Sim.GameSimulation sim, params (int x, int z, ElementColor color)[] cells)
 		{
 			Paint(sim, (x, color) => sim.CreateElement(sim.staticGameData.unitTypes[color + "Pawn"], x < sim.board.columnCount / 2 ? 1 : 2), cells);
+		}
+
+		// a line of three on row z after Swap(2, z, 2, z + 1)
+		public static SwapGameCommand LineOnRow(Games.M3W.Sim.GameSimulation sim, int z)
+		{
+			PaintM3W(sim, (1, z, colors[2 * z % 4]));
+			return Swap(2, z, 2, z + 1);
 		}
 
 		public static List<IEvent> Record(IHaveEvents sim)

@@ -92,6 +92,42 @@ namespace Tests
 			_app.WaitFor(() => myTurn);
 		}
 
+		// the MidGame battle with the hero's mana and skills set, launched as the home screen launches its demo battles
+		public void StartWith(int mana, params string[] skills)
+		{
+			var app = M3WApplication.instance;
+			var description = app.homeScreen.demoBattlesConstructor.CreateMidGameDescription();
+			var hero = ((Games.M3W.Data.PlayerDescription)description.players[app.appUser.userId]).hero;
+			hero.mana = hero.maxMana = mana;
+			hero.skills = skills.ToList();
+
+			var battle = new GameObject("local battle").AddComponent<Battle>();
+			var launcher = new GameObject("local battle launcher").AddComponent<ClientFramework.Battles.Launchers.LocalBattleLauncher>();
+			launcher.Initialize(description, app.battleMediator,
+				b => app.stateMachine.SetState(M3WApplicationStateId.battle, b),
+				b => app.stateMachine.SetState(M3WApplicationStateId.readyToBattle));
+			launcher.Launch(battle);
+			_app.WaitFor(() => myTurn);
+		}
+
+		// clicks the Nth skill button, gives the skill its target and waits until the turn comes back
+		public void Cast(int button, string target)
+		{
+			_app.Run("click SkillButton(Clone) " + button);
+			if (target != null)
+				_app.Run(target);
+			_app.WaitFor(() => !myTurn);
+			_app.WaitFor(() => myTurn);
+		}
+
+		public void Surrender()
+		{
+			_app.Run("click SurrenderButton");
+			_app.WaitFor(() => _app.Run("show Canvas").Contains("OkButton"));
+			_app.Run("click MessageWindow(Clone)/OkButton");
+			_app.WaitFor(() => battle == null && _app.Run("show Canvas").Contains("GoBattleButton"));
+		}
+
 		// the player's possible moves on the simulation's board: at least one unit is the player's, as the player's handler wants
 		public List<List<Cell>> Moves()
 		{
@@ -107,13 +143,15 @@ namespace Tests
 		}
 
 		// taps a move, the player's own unit first, and waits until the turn comes back or the battle ends
-		public void Play(List<Cell> move)
+		public void Play(List<Cell> move, Action inOpponentsTurn = null)
 		{
 			var first = Mine(move[0]) ? move[0] : move[1];
 			var second = first == move[0] ? move[1] : move[0];
 			Tap(new CellPoint(first.column, first.row));
 			Tap(new CellPoint(second.column, second.row));
 			_app.WaitFor(() => !myTurn);
+			if (inOpponentsTurn != null)
+				inOpponentsTurn();
 			_app.WaitFor(() => myTurn || _app.Run("show Canvas").Contains("Game finished"), 60);
 		}
 	}

@@ -61,14 +61,6 @@ namespace Tests
 			return int.Parse(Regex.Match(_app.Run("show BattleScreen(Clone)/Timer"), "Text \"(\\d+)s\"").Groups[1].Value);
 		}
 
-		void Surrender()
-		{
-			_app.Run("click SurrenderButton");
-			_app.WaitFor(() => _app.Run("show Canvas").Contains("OkButton"));
-			_app.Run("click MessageWindow(Clone)/OkButton");
-			_app.WaitFor(() => _battle.battle == null && _app.Run("show Canvas").Contains("GoBattleButton"));
-		}
-
 		[Fact]
 		public void TrainingIsWonByDestroyingTheTowersAndReturnsHome()
 		{
@@ -79,6 +71,7 @@ namespace Tests
 			Assert.Equal(10, Count(screen, "Health \"10\""));
 			Assert.Equal(40, Count(_app.Run("show BoardView"), @"(Pawn|Bishop|Knight) \d \d @"));
 			Assert.Equal(0, _battle.vis.rules.turnTimeLimit);
+			Assert.DoesNotContain("SkillButton", screen);
 
 			// five idle seconds: a hint flashes a possible move
 			Assert.DoesNotContain("CellMark", _app.Run("show"));
@@ -123,7 +116,7 @@ namespace Tests
 			var opponentCell = new CellPoint(7, 0);
 			_battle.Tap(opponentCell);
 			Assert.DoesNotContain("CellMark(Clone) @ (" + _battle.At(opponentCell).Replace(" ", ", ") + ")", _app.Run("show"));
-			Surrender();
+			_battle.Surrender();
 		}
 
 		[Fact]
@@ -148,7 +141,7 @@ namespace Tests
 			Assert.Contains("RoundNum \"Round 2\"", _app.Run("show Canvas"));
 			Assert.True(_battle.sim.GetPlayer(2).score > aiScore || _battle.sim.board.LookForPossibleMoves().Count == 0);
 			Assert.Contains("Amount \"7\"", _app.Run("show Mana"));
-			Surrender();
+			_battle.Surrender();
 		}
 
 		[Fact]
@@ -167,7 +160,7 @@ namespace Tests
 
 			_battle.Start("Training");
 			Assert.Contains("State \"Your turn\"", _app.Run("show Canvas"));
-			Surrender();
+			_battle.Surrender();
 		}
 
 		[Fact]
@@ -179,7 +172,7 @@ namespace Tests
 			Assert.True(watch.Elapsed.TotalSeconds > 28);
 			_app.WaitFor(() => _battle.myTurn);
 			Assert.Equal(2, _battle.sim.roundNum);
-			Surrender();
+			_battle.Surrender();
 		}
 	}
 }
