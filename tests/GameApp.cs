@@ -137,6 +137,19 @@ namespace Tests
 				.ToList();
 		}
 
+		// the board's colours as a move would leave them, before any line goes
+		public Dictionary<(int, int), Games.Common.Data.ElementColor> ColorsAfter(List<Cell> move)
+		{
+			var colors = new Dictionary<(int, int), Games.Common.Data.ElementColor>();
+			for (var x = 0; x < sim.board.columnCount; x++)
+				for (var z = 0; z < sim.board.rowCount; z++)
+					colors[(x, z)] = sim.board.GetCell(x, z).element.GetColor();
+			var a = (move[0].column, move[0].row);
+			var b = (move[1].column, move[1].row);
+			(colors[a], colors[b]) = (colors[b], colors[a]);
+			return colors;
+		}
+
 		static bool Mine(Cell cell)
 		{
 			return !(cell.element is Games.M3W.Sim.Unit) || ((Games.M3W.Sim.Unit)cell.element).playerId == 1;

@@ -36,15 +36,7 @@ namespace Tests
 		// opponent's live towers that the lines of a move would hit
 		int Damage(List<Cell> move)
 		{
-			var board = _battle.sim.board;
-			var colors = new Dictionary<(int, int), ElementColor>();
-			for (var x = 0; x < board.columnCount; x++)
-				for (var z = 0; z < board.rowCount; z++)
-					colors[(x, z)] = board.GetCell(x, z).element.GetColor();
-			var a = (move[0].column, move[0].row);
-			var b = (move[1].column, move[1].row);
-			(colors[a], colors[b]) = (colors[b], colors[a]);
-
+			var colors = _battle.ColorsAfter(move);
 			var hit = new HashSet<(int, int)>();
 			foreach (var cell in colors.Keys)
 				foreach (var step in new[] { (1, 0), (0, 1) })

@@ -116,6 +116,19 @@ namespace Tests
 		public void AreaColumnAndRowSkillsFollowTheFingerAndHitOnRelease()
 		{
 			_battle.StartWith(30, "DamageArea", "DefenceLine", "StunRow");
+
+			// a column without the player's units is refused
+			_app.Run("click SkillButton(Clone) 2");
+			_app.Run(Tap(7, 3));
+			_app.Run("wait 0.3");
+			Assert.True(_battle.myTurn);
+			Assert.Equal(30, Mana());
+			_app.Run(Tap(0, 3));
+			_app.WaitFor(() => !_battle.myTurn);
+			_app.WaitFor(() => _battle.myTurn);
+			Assert.All(Enumerable.Range(0, 7), z => Assert.Equal(1, UnitAt(0, z).unitType.grade));
+			Assert.Equal(20, Mana());
+
 			var area = new List<int>();
 			for (var x = 3; x <= 5; x++)
 				for (var z = 2; z <= 4; z++)
@@ -124,18 +137,6 @@ namespace Tests
 			// pressed on (3, 3), released on (4, 3): the area is the 3x3 around (4, 3)
 			_battle.Cast(1, "drag " + _battle.At(new CellPoint(3, 3)) + " " + _battle.At(new CellPoint(4, 3)));
 			Assert.All(area, id => Assert.Null(_battle.vis.boardView.GetElement(id)));
-			Assert.Equal(21, Mana());
-
-			// a column without the player's units is refused
-			_app.Run("click SkillButton(Clone) 2");
-			_app.Run(Tap(7, 3));
-			_app.Run("wait 0.3");
-			Assert.True(_battle.myTurn);
-			Assert.Equal(21, Mana());
-			_app.Run(Tap(0, 3));
-			_app.WaitFor(() => !_battle.myTurn);
-			_app.WaitFor(() => _battle.myTurn);
-			Assert.All(Enumerable.Range(0, 7), z => Assert.Equal(1, UnitAt(0, z).unitType.grade));
 			Assert.Equal(11, Mana());
 
 			_battle.Cast(3, "drag " + _battle.At(new CellPoint(2, 5)) + " " + _battle.At(new CellPoint(5, 2)));
@@ -175,14 +176,7 @@ namespace Tests
 		// the longest line a move makes
 		int LineLength(List<Games.Common.Sim.Cell> move)
 		{
-			var board = _battle.sim.board;
-			var colors = new Dictionary<(int, int), ElementColor>();
-			for (var x = 0; x < board.columnCount; x++)
-				for (var z = 0; z < board.rowCount; z++)
-					colors[(x, z)] = board.GetCell(x, z).element.GetColor();
-			var a = (move[0].column, move[0].row);
-			var b = (move[1].column, move[1].row);
-			(colors[a], colors[b]) = (colors[b], colors[a]);
+			var colors = _battle.ColorsAfter(move);
 			var longest = 0;
 			foreach (var cell in colors.Keys)
 				foreach (var step in new[] { (1, 0), (0, 1) })
