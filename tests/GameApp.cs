@@ -137,17 +137,29 @@ namespace Tests
 				.ToList();
 		}
 
-		// the board's colours as a move would leave them, before any line goes
-		public Dictionary<(int, int), Games.Common.Data.ElementColor> ColorsAfter(List<Cell> move)
+		// the lines (runs of 3 or more in a row or a column) that swapping two cells makes on the simulation's board
+		public List<List<CellPoint>> Lines(Cell a, Cell b)
 		{
 			var colors = new Dictionary<(int, int), Games.Common.Data.ElementColor>();
 			for (var x = 0; x < sim.board.columnCount; x++)
 				for (var z = 0; z < sim.board.rowCount; z++)
 					colors[(x, z)] = sim.board.GetCell(x, z).element.GetColor();
-			var a = (move[0].column, move[0].row);
-			var b = (move[1].column, move[1].row);
-			(colors[a], colors[b]) = (colors[b], colors[a]);
-			return colors;
+			(colors[(a.column, a.row)], colors[(b.column, b.row)]) = (colors[(b.column, b.row)], colors[(a.column, a.row)]);
+
+			var lines = new List<List<CellPoint>>();
+			foreach (var step in new[] { (1, 0), (0, 1) })
+				foreach (var start in colors.Keys)
+				{
+					var before = (start.Item1 - step.Item1, start.Item2 - step.Item2);
+					if (colors.ContainsKey(before) && colors[before] == colors[start])
+						continue;
+					var run = new List<CellPoint>();
+					for (var c = start; colors.ContainsKey(c) && colors[c] == colors[start]; c = (c.Item1 + step.Item1, c.Item2 + step.Item2))
+						run.Add(new CellPoint(c.Item1, c.Item2));
+					if (run.Count >= 3)
+						lines.Add(run);
+				}
+			return lines;
 		}
 
 		static bool Mine(Cell cell)

@@ -30,38 +30,10 @@ namespace Tests
 			return Regex.Match(_app.Run("show Player" + playerId), "Score \"(\\d+)\"").Groups[1].Value;
 		}
 
-		// the cells of the lines that a swap makes on the simulation's board (runs of 3 or more in a row or a column)
+		// the cells of the lines that a swap makes on the simulation's board
 		List<CellPoint> Lines(CellPoint a, CellPoint b)
 		{
-			var board = _battle.sim.board;
-			var colors = new Dictionary<(int, int), ElementColor>();
-			for (var x = 0; x < board.columnCount; x++)
-				for (var z = 0; z < board.rowCount; z++)
-					colors[(x, z)] = board.GetCell(x, z).element.GetColor();
-			(colors[(a.x, a.z)], colors[(b.x, b.z)]) = (colors[(b.x, b.z)], colors[(a.x, a.z)]);
-
-			var cells = new List<CellPoint>();
-			foreach (var step in new[] { (1, 0), (0, 1) })
-				foreach (var start in colors.Keys)
-				{
-					var before = (start.Item1 - step.Item1, start.Item2 - step.Item2);
-					if (colors.ContainsKey(before) && colors[before] == colors[start])
-						continue;
-					var run = new List<CellPoint>();
-					for (var c = start; colors.ContainsKey(c) && colors[c] == colors[start]; c = (c.Item1 + step.Item1, c.Item2 + step.Item2))
-						run.Add(new CellPoint(c.Item1, c.Item2));
-					if (run.Count >= 3)
-						cells.AddRange(run);
-				}
-			return cells;
-		}
-
-		void Surrender()
-		{
-			_app.Run("click SurrenderButton");
-			_app.WaitFor(() => _app.Run("show Canvas").Contains("OkButton"));
-			_app.Run("click MessageWindow(Clone)/OkButton");
-			_app.WaitFor(() => _battle.battle == null && _app.Run("show Canvas").Contains("GoBattleButton"));
+			return _battle.Lines(_battle.sim.board.GetCell(a.x, a.z), _battle.sim.board.GetCell(b.x, b.z)).SelectMany(line => line).ToList();
 		}
 
 		[Fact]
@@ -135,7 +107,7 @@ namespace Tests
 			_app.WaitFor(() => _battle.myTurn, 60);
 			Assert.True(_battle.sim.GetPlayer(1).score > score);
 			Assert.Equal(_battle.sim.GetPlayer(1).score.ToString(), Score(1));
-			Surrender();
+			_battle.Surrender();
 		}
 
 		[Fact]
@@ -161,7 +133,7 @@ namespace Tests
 			Assert.Equal(1, _battle.sim.currentPlayerTurn.id);
 			Assert.True(_battle.myTurn);
 			Assert.Equal("0", Score(1));
-			Surrender();
+			_battle.Surrender();
 		}
 	}
 }

@@ -36,16 +36,7 @@ namespace Tests
 		// opponent's live towers that the lines of a move would hit
 		int Damage(List<Cell> move)
 		{
-			var colors = _battle.ColorsAfter(move);
-			var hit = new HashSet<(int, int)>();
-			foreach (var cell in colors.Keys)
-				foreach (var step in new[] { (1, 0), (0, 1) })
-				{
-					var line = Enumerable.Range(0, 3).Select(i => (cell.Item1 + step.Item1 * i, cell.Item2 + step.Item2 * i)).ToList();
-					if (line.All(c => colors.ContainsKey(c) && colors[c] == colors[cell]))
-						hit.UnionWith(line);
-				}
-			return hit.Count(c => Player(2).towers[c.Item2].health > 0);
+			return _battle.Lines(move[0], move[1]).SelectMany(line => line).Count(c => Player(2).towers[c.z].health > 0);
 		}
 
 		int Seconds()

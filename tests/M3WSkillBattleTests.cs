@@ -176,18 +176,7 @@ namespace Tests
 		// the longest line a move makes
 		int LineLength(List<Games.Common.Sim.Cell> move)
 		{
-			var colors = _battle.ColorsAfter(move);
-			var longest = 0;
-			foreach (var cell in colors.Keys)
-				foreach (var step in new[] { (1, 0), (0, 1) })
-				{
-					var length = 0;
-					ElementColor color;
-					while (colors.TryGetValue((cell.Item1 + step.Item1 * length, cell.Item2 + step.Item2 * length), out color) && color == colors[cell])
-						length++;
-					longest = System.Math.Max(longest, length);
-				}
-			return longest;
+			return _battle.Lines(move[0], move[1]).Select(line => line.Count).DefaultIfEmpty(0).Max();
 		}
 
 		[Fact]
