@@ -9,7 +9,6 @@ using Framework.GameCore.Data;
 using Framework.Photon.Data.Battle;
 using Games.Common.Data;
 using Games.Common.Data.Commands;
-using Games.Common.Sim;
 using Games.M3W.Data;
 
 namespace Tests
@@ -45,22 +44,8 @@ namespace Tests
 			return sim;
 		}
 
-		public static Games.M3F.Sim.GameSimulation M3F()
-		{
-			var description = new BattleDescriptionBase
-			{
-				gameType = Games.M3F.MagicNumbers.gameType,
-				rules = new M3BattleRules { turnTimeLimit = 30, boardColumnCount = 7, boardRowCount = 7 }
-			};
-			description.players.Add("user", new PlayerDescriptionBase { userId = "user", userName = "User", type = PlayerType.Player });
-			description.players.Add("ai", new PlayerDescriptionBase { userId = "ai", userName = "AI Player", type = PlayerType.AI });
-			var sim = new Games.M3F.Sim.GameSimulation("farm", Games.M3F.Data.Static.StaticGameData.CreateFakeData());
-			sim.Initialize(description);
-			return sim;
-		}
-
 		// a board with no line: colour (x + 2z) mod 4; then the given cells are repainted
-		public static void Paint(M3GameSimulationBase sim, Func<int, ElementColor, Element> create, params (int x, int z, ElementColor color)[] cells)
+		public static void PaintM3W(Games.M3W.Sim.GameSimulation sim, params (int x, int z, ElementColor color)[] cells)
 		{
 			for (var x = 0; x < sim.board.columnCount; x++)
 				for (var z = 0; z < sim.board.rowCount; z++)
@@ -69,13 +54,8 @@ namespace Tests
 					foreach (var cell in cells.Where(c => c.x == x && c.z == z))
 						color = cell.color;
 					sim.board.GetCell(x, z).element = null;
-					sim.board.GetCell(x, z).element = create(x, color);
+					sim.board.GetCell(x, z).element = sim.CreateElement(sim.staticGameData.unitTypes[color + "Pawn"], x < sim.board.columnCount / 2 ? 1 : 2);
 				}
-		}
-
-		public static void PaintM3W(Games.M3W.Sim.GameSimulation sim, params (int x, int z, ElementColor color)[] cells)
-		{
-			Paint(sim, (x, color) => sim.CreateElement(sim.staticGameData.unitTypes[color + "Pawn"], x < sim.board.columnCount / 2 ? 1 : 2), cells);
 		}
 
 		// a line of three on row z after Swap(2, z, 2, z + 1)

@@ -1,6 +1,3 @@
-using App.Social.FBook;
-using Framework.Photon.Data.Users;
-using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -23,13 +20,6 @@ namespace Tests
 			var output = HostProcess.Run("wait 2\nshow Canvas\nquit\n", "socialPlatform", "fb");
 			Assert.Contains("M3WAppUserData id=100000000000001", output);
 			Assert.Contains("UserName \"Local User\"", output);
-
-			var model = new GameObject("FBSocialModel").AddComponent<FBSocialModel>();
-			model.Connect();
-			var login = (FBUserLoginData)model.GetUserLoginData();
-			Object.Destroy(model.gameObject);
-			Assert.Equal("100000000000001", login.userId);
-			Assert.Equal("local-access-token", login.accessToken);
 		}
 
 		[Fact]

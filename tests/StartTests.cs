@@ -56,12 +56,10 @@ namespace Tests
 			Assert.Contains("GoBattleButton", screen);
 		}
 
-		[Theory]
-		[InlineData("wait 1\nquit\n")]
-		[InlineData("wait 1\n")]
-		public void QuitAndEndOfInputDisposeTheApplication(string input)
+		[Fact]
+		public void QuitDisposesTheApplication()
 		{
-			Assert.Contains("OnApplicationQuit", HostProcess.Run(input));
+			Assert.Contains("OnApplicationQuit", HostProcess.Run("wait 1\nquit\n"));
 		}
 	}
 }

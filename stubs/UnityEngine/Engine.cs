@@ -160,7 +160,7 @@ namespace UnityEngine
 			}
 		}
 
-		// The active state of go in the hierarchy changed: OnEnable or OnDisable through its subtree.
+		// The active state of go in the hierarchy changed: Awake (the first time) and OnEnable, or OnDisable, through its subtree.
 		internal static void ActivationChanged(GameObject go, bool active)
 		{
 			foreach (Component c in go.components.ToArray())
@@ -170,6 +170,7 @@ namespace UnityEngine
 				{
 					if (active)
 					{
+						Awake(b);
 						Enable(b);
 					}
 					else

@@ -99,7 +99,7 @@ namespace UnityEngine
 			T c = (T)Activator.CreateInstance(typeof(T), true);
 			Attach(c);
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb != null && inScene)
+			if (mb != null && inScene && activeInHierarchy)
 			{
 				Life.Awake(mb);
 				Life.Enable(mb);
@@ -236,8 +236,13 @@ namespace UnityEngine
 			}
 		}
 
+		// Awake, then OnEnable, on the behaviours of the objects active in the hierarchy; the others wait for their activation.
 		internal void AwakeHierarchy()
 		{
+			if (!activeSelf)
+			{
+				return;
+			}
 			foreach (Component c in components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;

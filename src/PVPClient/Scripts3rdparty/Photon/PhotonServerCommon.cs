@@ -26,7 +26,7 @@ namespace Framework.Photon
     {
         GetCurrentBattles = 151,
         CreatePveBattle = 161,
-        GetBattleLobbyData = 162,
+        GetBattleLobbyData = 161,
     }
 
     public enum CommonEventCode : int

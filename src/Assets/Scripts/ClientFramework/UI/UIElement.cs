@@ -8,26 +8,22 @@ namespace ClientFramework.UI
 	/// </summary>
 	public class UIElement : BasePumpBehaviour
 	{
-		public RectTransform rectTransform { get; private set; }
-
-		protected override void Awake()
+		public RectTransform rectTransform
 		{
-			base.Awake();
-
-			rectTransform = GetComponent<RectTransform>();
+			get { return GetComponent<RectTransform>(); }
 		}
 
 		public static T Create<T>(string prefabPath, Transform parent = null, bool initialize = true, bool active = true) where T : UIElement
 		{
 			GameObject go = Object.Instantiate(PrefabCache.Instance.GetPrefab(prefabPath));
 			go.transform.SetParent(parent != null ? parent : ClientApplication.instance.canvasController.transform, false);
-			go.SetActive(active);
 
 			T element = go.GetComponent<T>();
 			if (element == null)
 			{
 				element = go.AddComponent<T>();
 			}
+			go.SetActive(active);
 
 			if (initialize)
 			{

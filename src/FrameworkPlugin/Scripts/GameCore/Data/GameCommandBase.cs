@@ -18,11 +18,5 @@ namespace Framework.GameCore.Data
         {
             get;
         }
-
-        protected override void CopyParameters(ProtoOperationRequest target)
-        {
-            base.CopyParameters(target);
-            ((GameCommandBase)target).playerId = playerId;
-        }
     }
 }
