@@ -235,27 +235,5 @@ namespace UnityEngine
 				child.gameObject.Collect(nodes);
 			}
 		}
-
-		// Awake, then OnEnable, on the behaviours of the objects active in the hierarchy; the others wait for their activation.
-		internal void AwakeHierarchy()
-		{
-			if (!activeSelf)
-			{
-				return;
-			}
-			foreach (Component c in components.ToArray())
-			{
-				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null)
-				{
-					Life.Awake(mb);
-					Life.Enable(mb);
-				}
-			}
-			foreach (Transform child in transform.children.ToArray())
-			{
-				child.gameObject.AwakeHierarchy();
-			}
-		}
 	}
 }

@@ -156,7 +156,10 @@ namespace UnityEngine
 				root.transform.rotation = rotation;
 			}
 			root.SetInScene();
-			root.AwakeHierarchy();
+			if (root.activeSelf)
+			{
+				Life.ActivationChanged(root, true);
+			}
 			return sourceComponent != null ? map[sourceComponent] : root;
 		}
 
