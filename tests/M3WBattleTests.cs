@@ -64,7 +64,10 @@ namespace Tests
 			var move = _battle.Moves().OrderByDescending(Damage).First();
 			_battle.Play(move);
 			Assert.True(Player(2).towers.Sum(t => t.health) < 50);
-			Assert.Contains("Health \"" + Player(2).towers.Min(t => t.health) + "\"", _app.Run("show Canvas"));
+			// every standing tower shows its health; a destroyed one shows none
+			var shown = Regex.Matches(_app.Run("show Canvas"), "Health \"(\\d+)\"").Select(m => int.Parse(m.Groups[1].Value));
+			var standing = Player(1).towers.Concat(Player(2).towers).Select(t => t.health).Where(h => h > 0);
+			Assert.Equal(standing.OrderBy(h => h), shown.OrderBy(h => h));
 			Assert.Equal(40, Count(_app.Run("show BoardView"), @"(Pawn|Bishop|Knight) \d \d @"));
 
 			while (!_app.Run("show Canvas").Contains("Game finished"))
