@@ -31,7 +31,7 @@ namespace Facebook
 					{ "id", LocalFacebookUser.userId },
 					{ "first_name", LocalFacebookUser.firstName },
 					{ "last_name", LocalFacebookUser.lastName },
-					{ "photo", LocalFacebookUser.photoUrl }
+					{ "picture", new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", LocalFacebookUser.photoUrl } } } } }
 				}));
 			}
 		}

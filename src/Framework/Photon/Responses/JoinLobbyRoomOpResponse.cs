@@ -30,7 +30,7 @@ namespace Framework.Photon.Responses
 
 		public override string ToString()
 		{
-			return string.Format( "[JoinLobbyRoomOpResponse opCode={0}, roomId={1}, requestId={2}, returnCode={3}, battleLobbyData={4}]" , opCode, roomId, requestId, returnCode, battleLobbyData.ToString() );
+			return string.Format( "[JoinLobbyRoomOpResponse opCode={0}, roomId={1}, requestId={2}, returnCode={3}, battleLobbyData={4}]" , opCode, roomId, requestId, returnCode, battleLobbyData );
 		}
 	}
 }

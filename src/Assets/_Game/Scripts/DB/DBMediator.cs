@@ -67,6 +67,10 @@ namespace ClientFramework.DB
             if (!_server.isConnected)
             {
                 DebugUtils.Log(DebugType.Net, "Login error: peer not connected");
+                if (callback != null)
+                {
+                    callback(false, null);
+                }
                 return;
             }
 
@@ -104,6 +108,10 @@ namespace ClientFramework.DB
             if (!_server.isConnected)
             {
                 DebugUtils.Log(DebugType.Net, "Login error: peer not connected");
+                if (callback != null)
+                {
+                    callback(false, null);
+                }
                 return;
             }
 

@@ -31,7 +31,7 @@ namespace Framework.Photon.Responses.DB
 
 		public override string ToString()
 		{
-			return string.Format( "[GetUserDataOpResponse opCode={0}, roomId={1}, requestId={2}, returnCode={3}, userData={4}]" , opCode, roomId, requestId, returnCode, userData.ToString() );
+			return string.Format( "[GetUserDataOpResponse opCode={0}, roomId={1}, requestId={2}, returnCode={3}, userData={4}]" , opCode, roomId, requestId, returnCode, userData );
 		}
 	}
 }

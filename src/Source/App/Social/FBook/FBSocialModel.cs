@@ -33,12 +33,17 @@ namespace App.Social.FBook
 						}
 					});
 				}
+				return;
 			}
 			
 			FB.Init(delegate()
 			{
-				if (!FB.IsInitialized && onFail != null)
-					onFail();
+				if (!FB.IsInitialized)
+				{
+					if (onFail != null)
+						onFail();
+					return;
+				}
 				
 				if (FB.IsLoggedIn)
 				{

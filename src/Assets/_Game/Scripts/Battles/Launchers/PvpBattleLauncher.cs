@@ -180,6 +180,7 @@ namespace ClientFramework.Battles.Launchers
             }
 
             _lobbyMediator.eventMessenger.RemoveListener((int) LobbyEventType.BattleLobbyCreated, OnBattleCreated);
+            _lobbyMediator.eventMessenger.RemoveListener((int) LobbyEventType.RoomStateChanged, OnLobbyRoomStateChanged);
 
             _lobbyMediator.LeaveRoom(_battleId, null);
             _lobbyMediator = null;

@@ -35,7 +35,7 @@ namespace Framework.Photon.Data.Battle
             BattleDescriptionBase battleTarget = target as BattleDescriptionBase;
             battleTarget.battleName = battleName;
             battleTarget.gameType = gameType;
-            battleTarget.rules = rules.MakeClone();
+            battleTarget.rules = rules != null ? rules.MakeClone() : null;
 
 			if (players != null) 
             {

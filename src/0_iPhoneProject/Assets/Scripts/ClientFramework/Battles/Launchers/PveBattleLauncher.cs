@@ -53,6 +53,11 @@ namespace ClientFramework.Battles.Launchers
 			                                _battleDescription, 
 			                                (BattleLobbyInfo lobbyInfo) =>
 				{
+					if (isDisposed)
+					{
+						return;
+					}
+					
 					if (_waitWindow != null)
 					{
 						_waitWindow.Dispose ();
@@ -61,6 +66,12 @@ namespace ClientFramework.Battles.Launchers
 					
 					
 					_lobbyInfo = lobbyInfo;
+					
+					if (_lobbyInfo == null)
+					{
+						Dispose ();
+						return;
+					}
 					
 					if (_lobbyInfo.roomState == RoomState.Starting)
 					{
@@ -133,7 +144,10 @@ namespace ClientFramework.Battles.Launchers
 
 			
 			_lobbyMediator.eventMessenger.RemoveListener (EventType.ROOM_STATE_CHANGED, OnRoomStateChanged);
-			_lobbyMediator.LeaveRoom (_lobbyInfo.id, null);
+			if (_lobbyInfo != null)
+			{
+				_lobbyMediator.LeaveRoom (_lobbyInfo.id, null);
+			}
 			
 			_lobbyMediator = null;
 			_battleMediator = null;
