@@ -54,7 +54,7 @@ namespace Tests
 		CellPoint QuietCell(ElementColor color)
 		{
 			var board = _battle.sim.board;
-			for (var x = 0; x < 3; x++)
+			for (var x = 0; x < board.columnCount / 2; x++)
 				for (var z = 1; z < board.rowCount - 1; z++)
 				{
 					var around = new[] { (x - 1, z), (x + 1, z), (x, z - 1), (x, z + 1) }

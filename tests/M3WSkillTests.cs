@@ -4,6 +4,7 @@ using System.Linq;
 using Framework.GameCore.Data;
 using Framework.GameCore.Data.Events;
 using Games.Common.Data.Actions;
+using Games.M3W.Data.Actions;
 using Games.M3W.Data.Commands;
 using Games.M3W.Data.Skills.ApplyData;
 using Games.M3W.Sim;
@@ -81,6 +82,29 @@ namespace Tests
 			Turn(sim, events, LineOnRow(sim, 2), 1);
 			Assert.Equal(Math.Min(30, health + LineCells(events, 2)), Caster(sim).towers[2].health);
 			Assert.Equal(opponentTower, Opponent(sim).towers[2].health);
+		}
+
+		[Fact]
+		public void StunRowStunsTheUnitsOfARowWithAnEmptyCell()
+		{
+			var sim = M3W(8, 5, 10, Hero("RedHero", 20, "StunRow"), Hero("GreenHero", 0));
+			var events = Record(sim);
+			sim.Start();
+			sim.board.GetCell(7, 0).element = null;
+
+			Turn(sim, events, Skill("StunRow", new RowSkillApplyData { row = 0 }), 1);
+
+			Assert.Equal(20 - sim.staticGameData.skillTypes["StunRow"].manaCost, Caster(sim).hero.mana);
+			Assert.Equal(7, Actions(events.OfType<PlayerTurnFinishedGameEvent>().Last()).OfType<StunRowSkillApplyActionData>().Single().effects.Count);
+		}
+
+		[Fact]
+		public void BattleDisposedBeforeItsStartReleasesItsParts()
+		{
+			var sim = M3W(8, 5, 10, Hero("RedHero", 0), Hero("GreenHero", 0));
+			sim.Dispose();
+			Assert.True(sim.isDisposed);
+			Assert.Null(sim.eventMessenger);
 		}
 
 		[Fact]

@@ -1,5 +1,10 @@
 using App;
+using App.Heroes;
+using App.Home;
 using App.Users;
+using Games.M3W.Data.Static;
+using M3WShared.App.Data;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -42,6 +47,23 @@ namespace Tests
 			_app.Run("wait 0.5");
 			Assert.Equal("RedHero", CurrentHero());
 			Assert.Contains("Name \"RedHero\"", _app.Run("show HeroInfo"));
+		}
+
+		[Fact]
+		public void HeroWithoutASkillListShowsNoSkills()
+		{
+			var panel = GameObject.Find("HeroInfo").GetComponent<HeroInfoPanel>();
+			var current = ((M3WAppUser)M3WApplication.instance.appUser).currentHero;
+			var hero = new Hero(new HeroAppData { id = 9, type = "BlueHero" }, (StaticGameData)M3WApplication.instance.staticGameDataCollection.GetItem(Games.M3W.MagicNumbers.gameType));
+			hero.type = hero.type.MakeClone();
+			hero.type.skills = null;
+
+			panel.UpdateHeroInfo(hero);
+			var info = _app.Run("show HeroInfo");
+			panel.UpdateHeroInfo(current);
+
+			Assert.Contains("Name \"BlueHero\"", info);
+			Assert.DoesNotContain("SkillInfo", info);
 		}
 
 		[Fact]

@@ -390,6 +390,9 @@ namespace GameVis.Common
 			var taskEvent = (TaskEvent)@event;
 			UnityEngine.Debug.LogError("Task failed: " + taskEvent.task);
 
+			actionQueue.eventMessenger.RemoveListener((int)TaskEventType.TaskComplete, OnActionQueueComplete);
+			actionQueue.eventMessenger.RemoveListener((int)TaskEventType.TaskFailed, OnActionQueueFailed);
+			actionQueue.Dispose();
 			actionQueue = null;
 
 			state = VisState.Idle;

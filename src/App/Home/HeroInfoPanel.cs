@@ -49,6 +49,11 @@ namespace App.Home
 			
 			ClearSkills();
 			
+			if(hero.type.skills == null)
+			{
+				return;
+			}
+			
 			var gameData = ((Games.M3W.Data.Static.StaticGameData) M3WApplication.instance.staticGameDataCollection.GetItem(Games.M3W.MagicNumbers.gameType));
 			foreach(string id in hero.type.skills)
 			{

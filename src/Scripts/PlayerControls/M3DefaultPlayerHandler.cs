@@ -96,7 +96,7 @@ namespace GameVis.Common.PlayerControls
 				if (cellView != null)
 				{
 					var element = boardView.GetElementOnCell(cellView.pos);
-					if (_selectedElement != null && element != _selectedElement)
+					if (_selectedElement != null && element != null && element != _selectedElement)
 					{
 						if (M3Utils.IsNeighbourCell(_selectedElement.cellPoint, element.cellPoint))
 						{
@@ -230,6 +230,10 @@ namespace GameVis.Common.PlayerControls
 			var boardView = _playerController.gameVisualization.boardView;
 			var element1 = boardView.GetElementOnCell(cellPoint1);
 			var element2 = boardView.GetElementOnCell(cellPoint2);
+			if (element1 == null || element2 == null)
+			{
+				return false;
+			}
 
 			//swapping it temporary
 			var tmp = element1.cellPoint;

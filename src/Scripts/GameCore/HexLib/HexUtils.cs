@@ -147,9 +147,19 @@ namespace Framework.GameCore.HexLib
 			
 			var d = Distance(fromPoint, toPoint);
 
-			var newcx = (int)Math.Round(point1.cx + (point2.cx - point1.cx) * 1.0f / d);
-			var newcy = (int)Math.Round(point1.cy + (point2.cy - point1.cy) * 1.0f / d);
-			var newcz = -(newcx + newcy);
+			var fcx = point1.cx + (point2.cx - point1.cx) * 1.0f / d;
+			var fcy = point1.cy + (point2.cy - point1.cy) * 1.0f / d;
+			var fcz = point1.cz + (point2.cz - point1.cz) * 1.0f / d;
+			var newcx = (int)Math.Round(fcx);
+			var newcy = (int)Math.Round(fcy);
+			var newcz = (int)Math.Round(fcz);
+			// ось с наибольшей ошибкой округления достраивается по двум другим, иначе точка между двумя направлениями уходит с сетки
+			if (Math.Abs(newcx - fcx) > Math.Abs(newcy - fcy) && Math.Abs(newcx - fcx) > Math.Abs(newcz - fcz))
+				newcx = -(newcy + newcz);
+			else if (Math.Abs(newcy - fcy) > Math.Abs(newcz - fcz))
+				newcy = -(newcx + newcz);
+			else
+				newcz = -(newcx + newcy);
 			
 			var b = new CubePoint(newcx, newcy, newcz);
 			var t = b - point1;

@@ -65,7 +65,7 @@ namespace GameVis.M3W.PlayerControls.Skills
 					var cell = boardView.GetCell(new CellPoint(_currentCell.x, i));
 					var mark = _currentCellMarks[i];
 					UnitView element = (UnitView)boardView.GetElementOnCell(new CellPoint(_currentCell.x, i));
-					mark.Show(element.playerId == playerId);
+					mark.Show(element != null && element.playerId == playerId);
 					mark.Move(cell.transform.position);
 				}
 			}
@@ -96,7 +96,7 @@ namespace GameVis.M3W.PlayerControls.Skills
 				var cell = boardView.GetCell(new CellPoint(_currentCell.x, i));
 				var cellMark = new CellMark(cell.transform.position, new Color(1, 0, 1, 0.5f));
                 var element = (UnitView)boardView.GetElementOnCell(new CellPoint(_currentCell.x, i));
-                cellMark.Show(element.playerId == playerId);
+                cellMark.Show(element != null && element.playerId == playerId);
 				_currentCellMarks.Add(cellMark);
 			}
 		}
@@ -111,7 +111,7 @@ namespace GameVis.M3W.PlayerControls.Skills
 			for (int i = 0; i < _gameVisualization.boardView.rowCount; i++)
 			{
 				var element = (UnitView)boardView.GetElementOnCell(new CellPoint(_currentCell.x, i));
-				if (element.playerId == playerId)
+				if (element != null && element.playerId == playerId)
 				{
 					canApplySkillOnColumn = true;
 					break;

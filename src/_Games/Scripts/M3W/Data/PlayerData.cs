@@ -30,10 +30,11 @@ namespace Games.M3W.Data
 			var clone = (PlayerData)target;
 
 			clone.towers = new List<TowerData>();
-			foreach (var tower in towers)
-				clone.towers.Add(tower.MakeClone());
+			if (towers != null)
+				foreach (var tower in towers)
+					clone.towers.Add(tower.MakeClone());
 
-			clone.hero = hero.MakeClone();
+			clone.hero = hero != null ? hero.MakeClone() : null;
 
 			if (skills != null)
 			{

@@ -35,9 +35,6 @@ namespace Games.M3W.Sim.Skills
 
 			var oldUnitGrade = oldUnit.unitType.grade;
 
-			_player.gameSimulation.FreeElement(cell.element);
-			cell.element = null;
-
 			var instances = _player.gameSimulation.staticGameData;
 
 			var newUnitType = instances.unitTypes.Values.FirstOrDefault(ut => ut.color == _player.hero.type.color && ut.grade == oldUnitGrade);
@@ -46,6 +43,9 @@ namespace Games.M3W.Sim.Skills
 			{
 				return false;
 			}
+
+			_player.gameSimulation.FreeElement(cell.element);
+			cell.element = null;
 
 			var state = new ShortUnitData(oldUnit, new CellPoint(cell.column, cell.row));
 			state.unitType = newUnitType.id;

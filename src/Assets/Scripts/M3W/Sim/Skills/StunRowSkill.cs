@@ -32,7 +32,7 @@ namespace Games.M3W.Sim.Skills
 
 				if (cell.element == null)
 				{
-					return false;
+					continue;
 				}
 
 				var unit = (Unit) cell.element;

@@ -621,7 +621,8 @@ namespace Games.Common.Sim
 			}
 			_players.Clear();
 
-			board.Dispose();
+			if (board != null)
+				board.Dispose();
 			board = null;
 			_gameDataSnapshot = null;
 

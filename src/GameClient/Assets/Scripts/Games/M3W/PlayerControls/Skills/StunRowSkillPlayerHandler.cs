@@ -55,11 +55,13 @@ namespace GameVis.M3W.PlayerControls.Skills
             {
                 _currentCell = currentCellView.pos.MakeClone();
                 var boardView = _gameVisualization.boardView;
+                var playerId = _gameVisualization.appPlayerController.player.id;
                 for (int x = 0; x < _gameVisualization.boardView.columnCount; x++)
                 {
                     var cv = boardView.GetCell(new CellPoint(x, _currentCell.z));
                     var mark = _currentCellMarks[x];
-                    mark.Show(true);
+                    UnitView unitView = (UnitView) boardView.GetElementOnCell(new CellPoint(x, _currentCell.z));
+                    mark.Show(unitView != null && unitView.playerId == playerId);
                     mark.Move(cv.transform.position);
                 }
             }
@@ -87,7 +89,7 @@ namespace GameVis.M3W.PlayerControls.Skills
                 var cv = boardView.GetCell(new CellPoint(x, _currentCell.z));
                 var mark = new CellMark(cv.transform.position, new Color(1, 0, 1, 0.5f));
                 UnitView unitView = (UnitView) boardView.GetElementOnCell(new CellPoint(x, _currentCell.z));
-                mark.Show(unitView.playerId == playerId);
+                mark.Show(unitView != null && unitView.playerId == playerId);
                 _currentCellMarks.Add(mark);
             }
         }
@@ -103,7 +105,7 @@ namespace GameVis.M3W.PlayerControls.Skills
             for (int x = 0; x < _gameVisualization.boardView.columnCount; x++)
             {
                 UnitView unitView = (UnitView) boardView.GetElementOnCell(new CellPoint(x, _currentCell.z));
-                if (unitView.playerId == playerId)
+                if (unitView != null && unitView.playerId == playerId)
                 {
                     canSend = true;
                     break;
