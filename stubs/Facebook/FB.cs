@@ -34,13 +34,7 @@ public static class FB
 
 	public static void API(string query, HttpMethod method, FacebookDelegate callback)
 	{
-		callback(new FBResult(JsonSerializer.Serialize(new Dictionary<string, object>
-		{
-			{ "id", LocalFacebookUser.userId },
-			{ "first_name", LocalFacebookUser.firstName },
-			{ "last_name", LocalFacebookUser.lastName },
-			{ "picture", new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", LocalFacebookUser.photoUrl } } } } }
-		})));
+		callback(new FBResult(LocalFacebookUser.MeJson()));
 	}
 }
 

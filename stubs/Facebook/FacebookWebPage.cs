@@ -26,13 +26,7 @@ namespace Facebook
 			}
 			else if (functionName == "FBGetUserData")
 			{
-				GameObject.Find("SocialModel").SendMessage("OnFBGetUserDataComplete", JsonSerializer.Serialize(new Dictionary<string, object>
-				{
-					{ "id", LocalFacebookUser.userId },
-					{ "first_name", LocalFacebookUser.firstName },
-					{ "last_name", LocalFacebookUser.lastName },
-					{ "picture", new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", LocalFacebookUser.photoUrl } } } } }
-				}));
+				GameObject.Find("SocialModel").SendMessage("OnFBGetUserDataComplete", LocalFacebookUser.MeJson());
 			}
 		}
 	}
