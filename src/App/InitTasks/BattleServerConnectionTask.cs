@@ -1,14 +1,15 @@
 namespace App.InitTasks
 {
 	using ClientFramework.Battles;
+	using ClientFramework.Server;
 	using ClientFramework.UI.Windows;
 	using Framework.Common;
 	using Framework.Common.Tasks;
 
 	public class BattleServerConnectionTask : TaskBase
 	{
-		private const int ConnectionErrorEventId = 20202;
-		private const int ConnectionAuthenticatedEventId = 20204;
+		private const int ConnectionErrorEventId = (int)ConnectionEventType.ConnectionError;
+		private const int ConnectionAuthenticatedEventId = (int)ConnectionEventType.ConnectionAuthenticated;
 
 		private bool _started;
 

@@ -22,7 +22,7 @@ namespace App.Users
 		{
 			base.InitUserData (userData);
 
-			ItemCollection<int, Hero> heroCollection = new ItemCollection<int, Hero> ("Heroes");
+			ItemCollection<int, Hero> heroCollection = new ItemCollection<int, Hero> (RepositoryNames.Heroes);
 			repository.AddItem (heroCollection);
 
 			M3WAppUserData m3wUserData = (M3WAppUserData)userData;

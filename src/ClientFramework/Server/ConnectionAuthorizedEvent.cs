@@ -7,7 +7,7 @@ namespace ClientFramework.Server
 	{
 		public int eventType {
 			get {
-				return 20203;
+				return (int)ConnectionEventType.ConnectionAuthorized;
 			}
 		}
 

@@ -58,8 +58,8 @@ namespace ClientFramework.Server
 			DebugUtils.Log (DebugType.Temp, "SendProtoOperationRequest " + protoOpRequest);
 
 			var ndict = new Dictionary<byte, object> ();
-			ndict [(byte)22] = ProtobufUtils.SerializeObject<ProtoOperationRequest> (protoOpRequest);
-			_peer.OpCustom ((byte)11, ndict, true);    
+			ndict [(byte)ServiceCode.ProtoData] = ProtobufUtils.SerializeObject<ProtoOperationRequest> (protoOpRequest);
+			_peer.OpCustom ((byte)ServiceCode.ProtoOperation, ndict, true);    
 		}
 
 		#endregion //Server Operations
@@ -68,7 +68,7 @@ namespace ClientFramework.Server
 
 		public void OnEvent (ExitGames.Client.Photon.EventData eventData)
 		{
-			if (eventData.Code == 21) {
+			if (eventData.Code == (byte)ServiceCode.ProtoEvent) {
 				ProtoEvent protoEvent = ParseProtoEvent (eventData);
 				if (protoEvent != null) {
 					OnProtoEvent (protoEvent);
@@ -83,7 +83,7 @@ namespace ClientFramework.Server
 		{
 			DebugUtils.Log (DebugType.Temp, "OnOperationResponse " + operationResponse.ToStringFull ());
 
-			if (operationResponse.OperationCode == 11)
+			if (operationResponse.OperationCode == (byte)ServiceCode.ProtoOperation)
 				HandleNativeOperationResponse (operationResponse);
 			else {
 				DebugUtils.LogWarning (DebugType.Net, "Unknown response " + operationResponse.OperationCode);
@@ -164,7 +164,7 @@ namespace ClientFramework.Server
 		{
 			ProtoOperationResponse protoResponse;
 			try {				
-				protoResponse = ProtobufUtils.DeserializeObject<ProtoOperationResponse> ((byte[])((Dictionary<byte, object>)nativeResponse.Parameters) [(byte)22]);
+				protoResponse = ProtobufUtils.DeserializeObject<ProtoOperationResponse> ((byte[])nativeResponse.Parameters [(byte)ServiceCode.ProtoData]);
 			} catch (Exception e) {
 				DebugUtils.LogWarning (DebugType.Net, "Parse ProtoOperationResponse error " + nativeResponse.ToStringFull () + ": " + e.Message);
 				return null;
@@ -176,7 +176,7 @@ namespace ClientFramework.Server
 		{
 			ProtoEvent protoEvent;
 			try {
-				protoEvent = ProtobufUtils.DeserializeObject<ProtoEvent> ((byte[])((Dictionary<byte, object>)nativeEvent.Parameters) [(byte)22]);
+				protoEvent = ProtobufUtils.DeserializeObject<ProtoEvent> ((byte[])nativeEvent.Parameters [(byte)ServiceCode.ProtoData]);
 			} catch (Exception e) {
 				DebugUtils.LogWarning (DebugType.Net, "Parse ProtoEvent error " + nativeEvent.ToStringFull () + ": " + e.Message);
 				return null;

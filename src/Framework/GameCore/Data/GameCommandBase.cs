@@ -11,7 +11,7 @@ namespace Framework.GameCore.Data
 
         protected GameCommandBase() : base()
         {
-            opCode = 250;
+            opCode = (byte)CommonOpCode.GameCommand;
         }
 
         public abstract byte type

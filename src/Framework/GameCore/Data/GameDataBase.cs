@@ -14,7 +14,7 @@ namespace Framework.GameCore.Data
     {
         public GameEventBase()
         {
-            eventType = 20005;
+            eventType = (int)CommonEventCode.GameEvent;
         }
     } 
 

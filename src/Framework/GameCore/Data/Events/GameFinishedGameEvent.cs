@@ -11,7 +11,7 @@ namespace Framework.GameCore.Data.Events
 
 		public GameFinishedGameEvent() : base()
 		{
-            eventType = 2;
+            eventType = (int)BaseGameEventType.GameFinished;
 		}
 
 		public override ProtoEvent MakeClone()

@@ -12,7 +12,7 @@ namespace Framework.GameCore.Data.Events
 
 		public GameStartedGameEvent() : base()
 		{
-            eventType = 1;
+            eventType = (int)BaseGameEventType.GameStarted;
 		}
 
 		public override ProtoEvent MakeClone()

@@ -14,7 +14,7 @@ namespace Framework.GameCore.Data.Events
 
 		public PlayerTurnFinishedGameEvent() : base()
 		{
-            eventType = 6;
+            eventType = (int)BaseGameEventType.PlayerTurnFinished;
 		}
 
 		public override ProtoEvent MakeClone()

@@ -14,7 +14,7 @@ namespace Framework.GameCore.Data.Events
 
 		public PlayerTurnStartedGameEvent() : base()
 		{
-            eventType = 5;
+            eventType = (int)BaseGameEventType.PlayerTurnStarted;
 		}
 
 		public override ProtoEvent MakeClone()

@@ -11,7 +11,7 @@ namespace Framework.GameCore.Data.Events
 
 		public RoundFinishedGameEvent() : base()
 		{
-            eventType = 4;
+            eventType = (int)BaseGameEventType.RoundFinished;
 		}
 
 		public override ProtoEvent MakeClone()

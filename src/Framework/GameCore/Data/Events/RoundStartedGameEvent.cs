@@ -14,7 +14,7 @@ namespace Framework.GameCore.Data.Events
 
 		public RoundStartedGameEvent() : base()
 		{
-            eventType = 3;
+            eventType = (int)BaseGameEventType.RoundStarted;
 		}
 
 		public override ProtoEvent MakeClone()
