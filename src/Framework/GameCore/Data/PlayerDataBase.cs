@@ -29,10 +29,9 @@ namespace Framework.GameCore.Data
 
         protected virtual void CopyParameters(PlayerDataBase target)
         {
-            PlayerDataBase ptarget = target as PlayerDataBase;
-            ptarget.id = id;
-            ptarget.userId = userId;
-            ptarget.userName = userName;
+            target.id = id;
+            target.userId = userId;
+            target.userName = userName;
         }
     }
 }

@@ -32,17 +32,16 @@ namespace Framework.Photon.Data.Battle
 
         protected virtual void CopyParameters(BattleDescriptionBase target)
         {
-            BattleDescriptionBase battleTarget = target as BattleDescriptionBase;
-            battleTarget.battleName = battleName;
-            battleTarget.gameType = gameType;
-            battleTarget.rules = rules != null ? rules.MakeClone() : null;
+            target.battleName = battleName;
+            target.gameType = gameType;
+            target.rules = rules != null ? rules.MakeClone() : null;
 
 			if (players != null) 
             {
-				battleTarget.players = new Dictionary<string, PlayerDescriptionBase>();
+				target.players = new Dictionary<string, PlayerDescriptionBase>();
 				foreach(var userId in players.Keys)
 				{
-					battleTarget.players[userId] = players[userId].MakeClone();
+					target.players[userId] = players[userId].MakeClone();
 				}
 			}
 		}
