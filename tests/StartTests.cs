@@ -32,7 +32,7 @@ namespace Tests
 			Assert.Contains("Name \"" + CurrentHero() + "\"", screen);
 			Assert.Contains("Name \"Damage One Unit\"", screen);
 			Assert.Contains("Cost \"4\"", screen);
-			Assert.Equal(4, M3WApplication.instance.appUser.repository.GetColllection<int, App.Heroes.Hero>("Heroes").GetKeys().Count);
+			Assert.Equal(4, M3WApplication.instance.appUser.repository.GetCollection<int, App.Heroes.Hero>("Heroes").GetKeys().Count);
 		}
 
 		[Fact]

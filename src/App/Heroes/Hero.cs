@@ -15,7 +15,7 @@ namespace App.Heroes
 		
 		public int id { get;  private set; }
 		
-		// IDispose implementation
+		// IDisposable implementation
 		public bool isDisposed { get; private set; }
 		
 		public void Dispose()

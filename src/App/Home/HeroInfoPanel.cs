@@ -1,8 +1,6 @@
 using U = UnityEngine;
 using UI = UnityEngine.UI;
-using Uif = ClientFramework.UI;
 using ClientFramework.UI;
-using Ui = UnityEngine.UI;
 
 namespace App.Home
 {
@@ -77,7 +75,7 @@ namespace App.Home
 			_skills.Clear();
 		}
 		
-		#region IDispose implementation
+		#region IDisposable implementation
 		
 		public override void Dispose()
 		{

@@ -96,7 +96,7 @@ namespace App.Home
 				
 				float swipeLength = UnityEngine.Mathf.Abs(swipeDistance);
 			
-				_currentHeroOffset = (int)UnityEngine.Mathf.Min(
+				_currentHeroOffset = UnityEngine.Mathf.Min(
 					_heroGOCollection.Count - 1,
 					UnityEngine.Mathf.Max(
 						0,
@@ -117,7 +117,7 @@ namespace App.Home
 		
 		public void UpdateUserHeroes()
 		{
-			ItemCollection<int, App.Heroes.Hero> items = ClientApplication.instance.appUser.repository.GetColllection<int, App.Heroes.Hero>("Heroes");
+			ItemCollection<int, App.Heroes.Hero> items = ClientApplication.instance.appUser.repository.GetCollection<int, App.Heroes.Hero>(RepositoryNames.Heroes);
 			int index = 0;
 			foreach(int id in items.GetKeys())
 			{
@@ -147,7 +147,7 @@ namespace App.Home
 		
 		public App.Heroes.Hero GetCurrentHero()
 		{
-			ItemCollection<int, App.Heroes.Hero> items = ClientApplication.instance.appUser.repository.GetColllection<int, App.Heroes.Hero>("Heroes");
+			ItemCollection<int, App.Heroes.Hero> items = ClientApplication.instance.appUser.repository.GetCollection<int, App.Heroes.Hero>(RepositoryNames.Heroes);
 			int index = 0;
 			foreach(int heroId in _heroGOCollection.Keys)
 			{
@@ -174,7 +174,7 @@ namespace App.Home
 			return -1;
 		}
 		
-		#region IDispose implementation
+		#region IDisposable implementation
 		
 		public override void Dispose()
 		{

@@ -68,7 +68,7 @@ namespace App.Social.FBook
 			});
 		}
 
-		public override void RequestAppUserData(Action<UserSocialData> onConnectionComplete, Action onFail = null)
+		public override void RequestAppUserData(Action<UserSocialData> onComplete, Action onFail = null)
 		{
 			FB.API("/me?fields=id,first_name,last_name,picture", HttpMethod.GET, delegate(FBResult fbResult)
 				{
@@ -96,8 +96,8 @@ namespace App.Social.FBook
 
 					Debug.Log("FB user data: " + userData);
 
-					if (onConnectionComplete != null)
-						onConnectionComplete(userData);
+					if (onComplete != null)
+						onComplete(userData);
 				});
 		}
 

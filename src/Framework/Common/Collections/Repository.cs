@@ -15,7 +15,7 @@ namespace Framework.Common.Collections
 			_collections.Add(collection.id, collection);
 		}
 
-		public ItemCollection<TKey, TItem> GetColllection<TKey, TItem>(string id) where TItem : class, IHaveID<TKey>
+		public ItemCollection<TKey, TItem> GetCollection<TKey, TItem>(string id) where TItem : class, IHaveID<TKey>
 		{
 			IItemCollection collection;
 			return _collections.TryGetValue(id, out collection) ? (ItemCollection<TKey, TItem>)collection : null;
