@@ -122,11 +122,6 @@ namespace UnityEngine
 		}
 
 		// For the host: the hierarchy.
-		public Transform parent
-		{
-			get { return parentNode; }
-		}
-
 		public int childCount
 		{
 			get { return children.Count; }

@@ -15,7 +15,6 @@ using Framework.Photon;
 using M3WShared.App.Data;
 
 using ClientFramework.UI;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace App.GameCoordinators

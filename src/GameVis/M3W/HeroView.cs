@@ -4,7 +4,6 @@ using Games.M3W.Data;
 using Games.M3W.Data.Static;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using GameVis;
 
 namespace GameVis.M3W
