@@ -53,7 +53,7 @@ namespace Games.Common.Sim
 				pos = new CellPoint(column, row),
 				element = element != null? element.GetData(): null, 
 			};
-			return data as CellData;
+			return data;
 		}
 
 		public void Dispose()

@@ -63,7 +63,7 @@ namespace Games.Common.Sim
 			{
 				data.cells.Add(cell.GetData());
 			}
-			return data as BoardData;
+			return data;
 		}
 
 		public Cell GetCell(int col, int row)

@@ -223,16 +223,14 @@ namespace Games.Common.Sim
 					currentPlayerTurn.isTurned = true;
 					currentPlayerTurn.timeoutSkippedTurns++;
 
-					if (currentPlayerTurn.timeoutSkippedTurns >= 5)
+					if (currentPlayerTurn.timeoutSkippedTurns >= M3Utils.maxTimeoutSkipTurns)
 					{
 						var opponentPlayerId = M3Utils.GetOpponentPlayerId(currentPlayerTurn.id);
-
-						const GameResult.EndReason endReason = GameResult.EndReason.PlayerAfk;
 
 						gameResult = new GameResult
 						{
 							winnerPlayerId = opponentPlayerId,
-							reason = endReason,
+							reason = GameResult.EndReason.PlayerAfk,
 						};
 
 						Finish();
@@ -344,7 +342,7 @@ namespace Games.Common.Sim
 				throw new Exception("command.playerId=" + command.playerId + 
 					" currentPlayerTurn=" + currentPlayerTurn.id);
 
-			if (command.type == 2)
+			if (command.type == (byte)GameCommandType.SkipTurn)
 			{
 				if (currentPlayerTurn.isTurned)
 					throw new Exception();
@@ -354,7 +352,7 @@ namespace Games.Common.Sim
 				FinishPlayerTurn();
 				NextStep();
 			}
-			else if (command.type == 3)
+			else if (command.type == (byte)GameCommandType.Swap)
 			{
 				if (currentPlayerTurn.isTurned)
 					throw new Exception();
@@ -367,7 +365,7 @@ namespace Games.Common.Sim
 				FinishPlayerTurn();
 				NextStep();
 			}
-			else if (command.type == 1)
+			else if (command.type == (byte)GameCommandType.Surrender)
 			{
 				currentPlayerTurn.isTurned = true;
 
@@ -475,7 +473,7 @@ namespace Games.Common.Sim
 				actionData.cells.Add(cell.MakeClone());
 			}
 
-			AddAction(actionData, 0.4f);
+			AddAction(actionData, M3Utils.swapTime);
 
 			MatchElements();
 		}
@@ -524,7 +522,7 @@ namespace Games.Common.Sim
 				matches = matchLines,
 			};
 
-			AddAction(matchAction, 0.4f);
+			AddAction(matchAction, M3Utils.matchTime);
 
 			ShiftElements();
 		}
@@ -562,7 +560,7 @@ namespace Games.Common.Sim
 				shifts = actionShifts,
 			};
 
-			AddAction(shiftAction, (maxDist + 1) * 0.15f);
+			AddAction(shiftAction, (maxDist + 1) * M3Utils.shiftTimePerCell);
 
 			FillElements();
 		}
@@ -589,7 +587,7 @@ namespace Games.Common.Sim
 				elements = elements,
 			};
 
-			AddAction(fillAction, 0.4f);
+			AddAction(fillAction, M3Utils.fillTime);
 
 			MatchElements();
 		}

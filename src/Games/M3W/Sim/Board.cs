@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Games.Common;
 using Games.Common.Sim;
 using Games.M3W.Sim.Effects;
 
@@ -26,7 +27,7 @@ namespace Games.M3W.Sim
         public override List<List<Cell>> ShiftElements()
         {
             if (_simulation.currentPlayerTurn == null) return ShiftDown();
-            return _simulation.currentPlayerTurn.id == 1 ? ShiftRight() : ShiftLeft();
+            return _simulation.currentPlayerTurn.id == M3Utils.leftPlayerId ? ShiftRight() : ShiftLeft();
         }
 
         public override void Dispose()

@@ -13,7 +13,7 @@ namespace Games.Common.Data.Actions
 		{
 		}
 
-		public override byte type { get { return 6; } }
+		public override byte type { get { return (byte)GameActionType.AfterMatchFill; } }
 
 		public override GameActionData MakeClone()
 		{

@@ -5,7 +5,7 @@ using ProtoBuf;
 namespace Games.Common.Data.Actions {
 	[ProtoContract]
 	public class FillActionData : GameActionData {
-		public override byte type { get { return 4; } }
+		public override byte type { get { return (byte)GameActionType.Fill; } }
 
 		[ProtoMember(1)]
 		public Dictionary<CellPoint, ElementData> elements;

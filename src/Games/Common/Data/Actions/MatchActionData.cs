@@ -4,7 +4,7 @@ using ProtoBuf;
 namespace Games.Common.Data.Actions {
 	[ProtoContract]
 	public class MatchActionData : GameActionData {
-		public override byte type { get { return 2; } }
+		public override byte type { get { return (byte)GameActionType.Match; } }
 
 		[ProtoMember(1)]
 		public List<MatchLineData> matches;

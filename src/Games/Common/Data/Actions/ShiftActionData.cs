@@ -4,7 +4,7 @@ using ProtoBuf;
 namespace Games.Common.Data.Actions {
 	[ProtoContract]
 	public class ShiftActionData : GameActionData {
-		public override byte type { get { return 3; } }
+		public override byte type { get { return (byte)GameActionType.Shift; } }
 
 		[ProtoMember(1)]
 		public List<M3ShiftData> shifts;

@@ -5,7 +5,7 @@ using ProtoBuf;
 namespace Games.Common.Data.Actions {
 	[ProtoContract]
 	public class SwapActionData : GameActionData {
-		public override byte type { get { return 1; } }
+		public override byte type { get { return (byte)GameActionType.Swap; } }
 
 		[ProtoMember(1)]
 		public List<CellPoint> cells;

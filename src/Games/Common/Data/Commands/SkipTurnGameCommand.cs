@@ -5,7 +5,7 @@ using ProtoBuf;
 namespace Games.Common.Data.Commands {
 	[ProtoContract]
 	public class SkipTurnGameCommand : GameCommandBase {
-		public override byte type { get { return 2; } }
+		public override byte type { get { return (byte)GameCommandType.SkipTurn; } }
 
 		public override ProtoOperationRequest MakeClone() {
 			var clone = new SkipTurnGameCommand();

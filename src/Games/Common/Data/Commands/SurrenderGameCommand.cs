@@ -5,7 +5,7 @@ using ProtoBuf;
 namespace Games.Common.Data.Commands {
 	[ProtoContract]
 	public class SurrenderGameCommand : GameCommandBase {
-		public override byte type { get { return 1; } }
+		public override byte type { get { return (byte)GameCommandType.Surrender; } }
 
 		public override ProtoOperationRequest MakeClone() {
 			var clone = new SurrenderGameCommand();

@@ -9,7 +9,7 @@ namespace Games.Common.Data.Commands {
 		[ProtoMember(1)]
 		public List<CellPoint> cells;
 
-		public override byte type { get { return 3; } }
+		public override byte type { get { return (byte)GameCommandType.Swap; } }
 		
 		public override ProtoOperationRequest MakeClone() {
 			var clone = new SwapGameCommand();

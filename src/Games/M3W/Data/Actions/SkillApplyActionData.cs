@@ -29,7 +29,7 @@ namespace Games.M3W.Data.Actions
 
 		public override byte type
 		{
-			get { return 5; }
+			get { return (byte)GameActionType.ApplySkill; }
 		}
 
 		protected override void CopyParametersTo(GameActionData target)

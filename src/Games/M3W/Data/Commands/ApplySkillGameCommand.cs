@@ -1,5 +1,6 @@
 using Framework.GameCore.Data;
 using Framework.Photon;
+using Games.Common.Data;
 using Games.M3W.Data.Skills.ApplyData;
 using ProtoBuf;
 
@@ -10,7 +11,7 @@ namespace Games.M3W.Data.Commands
 	{
 		public override byte type
 		{
-			get { return 4; }
+			get { return (byte)GameCommandType.ApplySkill; }
 		}
 
 		[ProtoMember(1)] public SkillApplyDataBase data;
