@@ -17,28 +17,28 @@ namespace Games.Common
 		{
 			var result = new List<List<CellPoint>>();
 			
-			for( int x = 0;x < _board.rowCount; x++)
+			for( int row = 0;row < _board.rowCount; row++)
 			{
-				for (int y = 0;y < _board.columnCount - 2; y++)
+				for (int column = 0;column < _board.columnCount - 2; column++)
 				{
-					var matchHoriz = GetMatchHoriz(y,x);
+					var matchHoriz = GetMatchHoriz(column,row);
 					if (matchHoriz.Count > 2)
 					{
 						result.Add(matchHoriz);
-						y+= matchHoriz.Count - 1;
+						column+= matchHoriz.Count - 1;
 					}
 				}
 			}
 			
-			for (int y = 0;y < _board.columnCount; y++)
+			for (int column = 0;column < _board.columnCount; column++)
 			{
-				for( int x = 0;x < _board.rowCount- 2; x++)
+				for( int row = 0;row < _board.rowCount- 2; row++)
 				{
-					var matchVert = GetMatchVert(y,x);
+					var matchVert = GetMatchVert(column,row);
 					if (matchVert.Count > 2)
 					{
 						result.Add(matchVert);
-						x+= matchVert.Count - 1;
+						row+= matchVert.Count - 1;
 					} 
 				}
 			}

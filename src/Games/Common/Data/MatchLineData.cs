@@ -32,9 +32,9 @@ namespace Games.Common.Data
 			if (matches != null)
 			{
 				clone.matches = new List<CellPoint>();
-				foreach (var matche in matches)
+				foreach (var match in matches)
 				{
-					clone.matches.Add(matche.MakeClone());
+					clone.matches.Add(match.MakeClone());
 				}
 			}
 

@@ -22,9 +22,9 @@ namespace Games.Common.Data
 			if (actionList != null)
 			{
 				clone.actionList = new List<Games.Common.Data.Actions.GameActionData>(actionList.Count);
-				foreach (var actionList1 in actionList)
+				foreach (var action in actionList)
 				{
-					clone.actionList.Add(actionList1.MakeClone());
+					clone.actionList.Add(action.MakeClone());
 				}
 			}
 

@@ -23,8 +23,8 @@ namespace Games.M3W.AI
 			{
 				var move = moves[i];
 
-				var hasOpponentUnit = move.Select(cell => cell.element).Cast<Unit>().All(unit => unit.playerId != playerId);
-				if (!hasOpponentUnit)
+				var allOpponentUnits = move.Select(cell => cell.element).Cast<Unit>().All(unit => unit.playerId != playerId);
+				if (!allOpponentUnits)
 					continue;
 
 				moves.RemoveAt(i);
@@ -41,8 +41,8 @@ namespace Games.M3W.AI
 			}
 
 			var moveIndex = RandomUtils.SharedRandom.Next(moves.Count);
-			var move2 = moves[moveIndex];
-			var swapCells = move2.Select(cell => new CellPoint(cell.column, cell.row)).ToList();
+			var chosenMove = moves[moveIndex];
+			var swapCells = chosenMove.Select(cell => new CellPoint(cell.column, cell.row)).ToList();
 			var swapCommand = new SwapGameCommand();
 			swapCommand.roomId = _gameSimulation.battleId;
 			swapCommand.playerId = playerId;

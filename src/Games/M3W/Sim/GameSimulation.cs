@@ -65,7 +65,7 @@ namespace Games.M3W.Sim
             var rules = (BattleRules) this.rules;
             var type = RandomUtils.ChanceRoulette(rules.elements);
             var unitType = staticGameData.unitTypes[type];
-            var playerId = initial ? cell.column < board.columnCount / 2 ? 1 : 2 : currentPlayerTurn.id;
+            var playerId = initial ? cell.column < board.columnCount / 2 ? M3Utils.leftPlayerId : M3Utils.rightPlayerId : currentPlayerTurn.id;
             return CreateElement(unitType, playerId);
         }
 
@@ -211,7 +211,7 @@ namespace Games.M3W.Sim
 
             // send match-events to the clients
             var matchActionData = new MatchActionData {playerId = currentPlayerTurn.id, matches = matchLineDatas};
-            AddAction(matchActionData, 0.4f);
+            AddAction(matchActionData, M3Utils.matchTime);
 
             // create special elements
             var currentPlayer = (Player) currentPlayerTurn;
@@ -224,10 +224,10 @@ namespace Games.M3W.Sim
                 cell.element = unit;
                 fillActionData.Add(cellPoint.MakeClone(), unit.GetData());
             }
-            var skipBishop = currentPlayer.skills.ContainsKey("Match4Bishop");
-            var skipKnight = currentPlayer.skills.ContainsKey("Match5Knight");
+            var hasBishopSkill = currentPlayer.skills.ContainsKey("Match4Bishop");
+            var hasKnightSkill = currentPlayer.skills.ContainsKey("Match5Knight");
 
-            if (skipKnight)
+            if (hasKnightSkill)
                 foreach (var matchLineData in matchLineDatas)
                 {
                     if (matchLineData.matches.Count < 5)
@@ -263,10 +263,10 @@ namespace Games.M3W.Sim
                     fillActionData.Add(createCell.MakeClone(), element.GetData());
                 }
 
-            if (skipBishop)
+            if (hasBishopSkill)
                 foreach (var matchLineData in matchLineDatas)
                 {
-                    if (matchLineData.matches.Count != 4 && (matchLineData.matches.Count <= 4 || skipKnight))
+                    if (matchLineData.matches.Count != 4 && (matchLineData.matches.Count <= 4 || hasKnightSkill))
                         continue;
                     CellPoint createCell = null;
                     var m = (int) ((matchLineData.matches.Count + 1) * 0.5f);
@@ -303,7 +303,7 @@ namespace Games.M3W.Sim
             if (fillActionData.Count > 0)
             {
                 var fillAfterMatchActionData = new AfterMatchFillActionData {playerId = currentPlayerTurn.id, elements = fillActionData};
-                AddAction(fillAfterMatchActionData, 0.4f);
+                AddAction(fillAfterMatchActionData, M3Utils.afterMatchFillTime);
             }
 
             ShiftElements();
@@ -408,16 +408,16 @@ namespace Games.M3W.Sim
         protected override bool CheckForEndBattle()
         {
 
-            if (_players[1].IsDefeated())
+            if (_players[M3Utils.leftPlayerId].IsDefeated())
             {
-                gameResult = new GameResult {winnerPlayerId = 2, reason = GameResult.EndReason.Domination};
+                gameResult = new GameResult {winnerPlayerId = M3Utils.rightPlayerId, reason = GameResult.EndReason.Domination};
                 Finish();
                 return true;
             }
 
-            if (_players[2].IsDefeated())
+            if (_players[M3Utils.rightPlayerId].IsDefeated())
             {
-                gameResult = new GameResult {winnerPlayerId = 1, reason = GameResult.EndReason.Domination};
+                gameResult = new GameResult {winnerPlayerId = M3Utils.leftPlayerId, reason = GameResult.EndReason.Domination};
                 Finish();
                 return true;
             }

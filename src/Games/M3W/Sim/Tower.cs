@@ -10,7 +10,6 @@ namespace Games.M3W.Sim
 {
 	public class Tower : IEffectOwner
 	{
-		private static Dictionary<string, int> db;
 
 		public List<EffectBase> effects = new List<EffectBase>();
 

@@ -11,7 +11,6 @@ namespace Games.M3W.Sim
 {
 	public class Unit : Element, IEffectOwner
 	{
-		private static Dictionary<string, int> dc;
 
 		public	UnitType		unitType						{ get; protected set; }
 		public	int				playerId						{ get; protected set; }

@@ -51,9 +51,9 @@ namespace Games.M3W.Sim.Skills
 
                 if (unitData != null)
                 {
-                    var unit2 = _player.gameSimulation.CreateUnit(unitData);
-                    cell.element = unit2;
-                    cellResult.newElement = unit2.GetData();
+                    var newUnit = _player.gameSimulation.CreateUnit(unitData);
+                    cell.element = newUnit;
+                    cellResult.newElement = newUnit.GetData();
                 }
             }
 

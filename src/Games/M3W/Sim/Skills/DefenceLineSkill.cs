@@ -29,7 +29,7 @@ namespace Games.M3W.Sim.Skills
 			}
 
 			var elements = new Dictionary<CellPoint, ElementData>();
-			var instances = _player.gameSimulation.staticGameData;
+			var staticData = _player.gameSimulation.staticGameData;
 
 			for (int r = 0; r < _player.gameSimulation.board.rowCount; r++)
 			{
@@ -57,7 +57,7 @@ namespace Games.M3W.Sim.Skills
 
 				var unitColor = unit.unitType.color;
 
-				var newUnitType = instances.unitTypes.Values.FirstOrDefault(ut => (ut.grade == 1 && ut.color == unitColor));
+				var newUnitType = staticData.unitTypes.Values.FirstOrDefault(ut => (ut.grade == 1 && ut.color == unitColor));
 
 				if (newUnitType == null)
 				{

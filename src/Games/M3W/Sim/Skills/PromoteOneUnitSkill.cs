@@ -42,9 +42,9 @@ namespace Games.M3W.Sim.Skills
 				return false;
 			}
 
-			var instances = _player.gameSimulation.staticGameData;
+			var staticData = _player.gameSimulation.staticGameData;
 
-			var newUnitType = instances.unitTypes.Values.FirstOrDefault(ut => ut.color == oldUnit.unitType.color && ut.grade == oldUnit.unitType.grade + 1);
+			var newUnitType = staticData.unitTypes.Values.FirstOrDefault(ut => ut.color == oldUnit.unitType.color && ut.grade == oldUnit.unitType.grade + 1);
 
 			if (newUnitType == null)
 			{

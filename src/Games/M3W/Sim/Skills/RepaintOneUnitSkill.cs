@@ -35,9 +35,9 @@ namespace Games.M3W.Sim.Skills
 
 			var oldUnitGrade = oldUnit.unitType.grade;
 
-			var instances = _player.gameSimulation.staticGameData;
+			var staticData = _player.gameSimulation.staticGameData;
 
-			var newUnitType = instances.unitTypes.Values.FirstOrDefault(ut => ut.color == _player.hero.type.color && ut.grade == oldUnitGrade);
+			var newUnitType = staticData.unitTypes.Values.FirstOrDefault(ut => ut.color == _player.hero.type.color && ut.grade == oldUnitGrade);
 
 			if (newUnitType == null)
 			{
