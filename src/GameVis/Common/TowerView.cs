@@ -3,6 +3,7 @@ using ClientFramework;
 using ClientFramework.UI;
 using GameVis.M3W.Effects;
 using GameVis.M3W.UI;
+using Games.Common;
 using Games.M3W.Data;
 using Games.M3W.Data.Effects;
 using Games.M3W.Data.Static;
@@ -27,7 +28,7 @@ namespace GameVis.Common {
 			this.playerId = playerId;
 			health = towerData.health;
 			maxHealth = towerData.maxHealth;
-			_hudOffset = playerId == 1 ? new Vector2(-70, 20) : new Vector2(70, 20);
+			_hudOffset = playerId == M3Utils.leftPlayerId ? new Vector2(-70, 20) : new Vector2(70, 20);
 			Initialize();
 
 			if (towerData.effects != null) {

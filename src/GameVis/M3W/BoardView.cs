@@ -1,5 +1,6 @@
 using ClientFramework;
 using Framework.GameCore.Data;
+using Games.Common;
 using Games.Common.Data;
 using Games.M3W.Data;
 using Games.M3W.Data.Static;
@@ -25,7 +26,7 @@ namespace GameVis.M3W
 
 			var prefab = Resources.Load<GameObject>("M3W/UnitTypes/" + unitData.unitType);
 
-			var go = (GameObject)GameObject.Instantiate(prefab, cell.transform.position, unitData.playerId == 1 ? Quaternion.Euler(0.0f, 90.0f, 0.0f) : Quaternion.Euler(0.0f, -90.0f, 0.0f));
+			var go = (GameObject)GameObject.Instantiate(prefab, cell.transform.position, unitData.playerId == M3Utils.leftPlayerId ? Quaternion.Euler(0.0f, 90.0f, 0.0f) : Quaternion.Euler(0.0f, -90.0f, 0.0f));
 			go.name = unitData.unitType + " " + cellPoint.x + " " + cellPoint.z;
 			go.transform.SetParent(transform, false);
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ClientFramework.App;
 using GameVis.Common;
 using GameVis.M3W.UI;
+using Games.Common;
 using Games.Common.Data;
 using Games.M3W.Data;
 using Games.M3W.Data.Static;
@@ -29,9 +30,9 @@ namespace GameVis.M3W
             int columnCount = gameVisualization.boardView.columnCount;
             int rowCount = gameVisualization.boardView.rowCount;
             //инициализация башен
-            GameObject towerObjectSource = PrefabCache.Instance.GetPrefab(playerData.id == 1 ? "M3W/WhiteTower" : "M3W/BlackTower");
+            GameObject towerObjectSource = PrefabCache.Instance.GetPrefab(playerData.id == M3Utils.leftPlayerId ? "M3W/WhiteTower" : "M3W/BlackTower");
             int towerCount = playerDataExt.towers.Count;
-            int xFactor = playerData.id == 1 ? -1 : columnCount;
+            int xFactor = playerData.id == M3Utils.leftPlayerId ? -1 : columnCount;
             for (int i = 0; i < towerCount; i++)
             {
                 Vector3 towerPos = new Vector3(((float) xFactor * cellSize), 0f, -(float) i * cellSize) - new Vector3(((float) columnCount - 1) * cellSize, 0, -((float) rowCount - 1) * cellSize) * 0.5f;
@@ -44,7 +45,7 @@ namespace GameVis.M3W
             //инициализация героя
             var heroObjectSource = Resources.Load<GameObject>("M3W/Heroes/" + playerDataExt.hero.type);
             Vector3 heroPos;
-            if (playerData.id == 1)
+            if (playerData.id == M3Utils.leftPlayerId)
                 heroPos = new Vector3(-3f * cellSize, 0, 0f * cellSize) - new Vector3(((float) columnCount - 1) * cellSize, 0, -((float) rowCount - 1) * cellSize) * 0.5f;
             else
                 heroPos = new Vector3(((float) columnCount + 2) * cellSize, 0, 0f * cellSize) - new Vector3(((float) columnCount - 1) * cellSize, 0, -((float) rowCount - 1) * cellSize) * 0.5f;

@@ -12,7 +12,7 @@ using UnityEngine;
 namespace GameVis.Common.Actions {
 	public class AfterMatchFillActionView : ActionView {
 		private float _time;
-		private float _maxTime = 0.4f;
+		private float _maxTime = M3Utils.afterMatchFillTime;
 		private List<ElementView> _elements = new List<ElementView>();
 
 		public AfterMatchFillActionView(GameActionData actionData, M3GameVisualization gameVisualization) : base(actionData,

@@ -5,6 +5,7 @@ using Framework.Common.Tasks;
 using Framework.GameCore.Data;
 using GameVis.Common;
 using GameVis.Common.Actions;
+using Games.Common;
 using Games.Common.Data;
 using Games.Common.Data.Actions;
 using UnityEngine;
@@ -15,7 +16,7 @@ namespace GameVis.Common.Actions
 	public class FillActionView : ActionView
 	{
 		private float _time = 0f;
-		private float _maxTime = 0.4f;
+		private float _maxTime = M3Utils.fillTime;
 
 		private List<ElementView> _elements = new List<ElementView>();
 

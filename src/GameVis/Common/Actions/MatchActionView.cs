@@ -5,6 +5,7 @@ using Framework.Common.Tasks;
 using Framework.GameCore.Data;
 using GameVis.Common;
 using GameVis.Common.Actions;
+using Games.Common;
 using Games.Common.Data;
 using Games.Common.Data.Actions;
 using UnityEngine;
@@ -15,7 +16,7 @@ namespace GameVis.Common.Actions
 	public class MatchActionView : ActionView
 	{
 		protected float _time = 0f;
-		protected float _maxTime = 0.4f;
+		protected float _maxTime = M3Utils.matchTime;
 
 		protected List<ElementView> _elements = new List<ElementView>();
 

@@ -5,6 +5,7 @@ using ClientFramework;
 using Framework.Common.Tasks;
 using Framework.GameCore.Data;
 using GameVis.Common;
+using Games.Common;
 using Games.Common.Data;
 using Games.Common.Data.Actions;
 using UnityEngine;
@@ -35,7 +36,7 @@ namespace GameVis.Common.Actions
 				var to = shiftsData.to;
 
 				var dist = Math.Max(Math.Abs(from.x-to.x),Math.Abs(from.z-to.z));
-				var maxTime = (dist+1) * 0.15f;
+				var maxTime = (dist+1) * M3Utils.shiftTimePerCell;
 
 				var element = gameVisualization.boardView.GetElementOnCell(shiftsData.from);
 				var aAnim = new ShiftElementAnim(element,gameVisualization.boardView.GetCell(from).transform.position,gameVisualization.boardView.GetCell(to).transform.position,maxTime);

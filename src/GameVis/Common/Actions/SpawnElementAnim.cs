@@ -1,6 +1,7 @@
 using ClientFramework;
 using ClientFramework.App;
 using Framework.Common.Tasks;
+using Games.Common;
 using UnityEngine;
 
 namespace GameVis.Common.Actions
@@ -20,7 +21,7 @@ namespace GameVis.Common.Actions
 			_from = Vector3.zero;
 			_to = Vector3.one;
 
-			_maxTime = 0.1f;
+			_maxTime = M3Utils.spawnTime;
 			_time = 0.0f;
 		}
 

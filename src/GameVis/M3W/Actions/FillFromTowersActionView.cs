@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Framework.Common.Tasks;
 using Framework.GameCore.Data;
+using Games.Common;
 using Games.Common.Data;
 using Games.Common.Data.Actions;
 using GameVis.Common;
@@ -27,7 +28,7 @@ namespace GameVis.M3W.Actions {
 			var maxSteps = new Dictionary<int, int>(); // row -> max steps
 
 			foreach( var pair in data.elements ) {
-				var startCp = data.playerId == 1 ? new CellPoint(-1, pair.Key.z) : new CellPoint(gameVisualization.boardView.columnCount, pair.Key.z);
+				var startCp = data.playerId == M3Utils.leftPlayerId ? new CellPoint(-1, pair.Key.z) : new CellPoint(gameVisualization.boardView.columnCount, pair.Key.z);
 				var cp = pair.Key;
 
 				int steps = System.Math.Max(Math.Abs(startCp.x - cp.x), Math.Abs(startCp.z - cp.z));
@@ -42,12 +43,12 @@ namespace GameVis.M3W.Actions {
 			}
 
 			foreach( var pair in data.elements ) {
-				var startCp = data.playerId == 1 ? new CellPoint(-1, pair.Key.z) : new CellPoint(gameVisualization.boardView.columnCount, pair.Key.z);
+				var startCp = data.playerId == M3Utils.leftPlayerId ? new CellPoint(-1, pair.Key.z) : new CellPoint(gameVisualization.boardView.columnCount, pair.Key.z);
 				var cp = pair.Key;
 
 				int steps = System.Math.Max(Math.Abs(startCp.x - cp.x), Math.Abs(startCp.z - cp.z));
 
-				float stepDelay = (steps + 1) * 0.15f;
+				float shiftTime = (steps + 1) * M3Utils.shiftTimePerCell;
 
 				var element = gameVisualization.boardView.CreateElementView(pair.Value, pair.Key);
 				element.transform.localScale = Vector3.zero;
@@ -57,13 +58,13 @@ namespace GameVis.M3W.Actions {
 
 				TaskQueue anim = new TaskQueue(TaskQueue.TaskQueueMode.FailOnAnyTask, false);
 
-				var offset = (maxSteps[cp.z] - steps) * 0.15f;
+				var offset = (maxSteps[cp.z] - steps) * M3Utils.shiftTimePerCell;
 				TaskBase task = new WaitTask(offset);
 				anim.AddTask(task);
 				task = new SpawnElementAnim(element);
 				anim.AddTask(task);
 				task = new ShiftElementAnim(element, gameVisualization.boardView.CellPointToVector3(startCp),
-					gameVisualization.boardView.CellPointToVector3(cp), stepDelay);
+					gameVisualization.boardView.CellPointToVector3(cp), shiftTime);
 				anim.AddTask(task);
 
 				anim.Start();
