@@ -108,8 +108,7 @@ namespace GameVis.Common
 
 			if(Cast(out hit, out go, 1024))
 			{
-				var cell = go.GetComponentInParent<CellView>();
-				return cell;
+				return go.GetComponentInParent<CellView>();
 			}
 			return null;
 		}

@@ -83,7 +83,7 @@ namespace GameVis.Common {
 
 		public EffectViewBase AddEffect(EffectType effectType, EffectData effectData) {
 			var effectPrefab = Resources.Load<GameObject>("M3W/EffectTypes/"+ effectData.type);
-            var effectGO = (GameObject)Instantiate(effectPrefab);
+            var effectGO = Instantiate(effectPrefab);
             EffectViewBase effectView;
 			switch (effectData.type) {
 				case "TowerShield":

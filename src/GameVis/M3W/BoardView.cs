@@ -75,8 +75,7 @@ namespace GameVis.M3W
 			GameObject hitGO;
 			if (Cast(out hit, out hitGO, 1 << 11))
 			{
-				var towerView = hitGO.GetComponentInParent<GameVis.Common.TowerView>();
-				return towerView;
+				return hitGO.GetComponentInParent<GameVis.Common.TowerView>();
 			}
 			return null;
 		}

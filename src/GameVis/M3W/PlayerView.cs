@@ -35,7 +35,7 @@ namespace GameVis.M3W
             int xFactor = playerData.id == M3Utils.leftPlayerId ? -1 : columnCount;
             for (int i = 0; i < towerCount; i++)
             {
-                Vector3 towerPos = new Vector3(((float) xFactor * cellSize), 0f, -(float) i * cellSize) - new Vector3(((float) columnCount - 1) * cellSize, 0, -((float) rowCount - 1) * cellSize) * 0.5f;
+                Vector3 towerPos = new Vector3((xFactor * cellSize), 0f, -(float) i * cellSize) - new Vector3(((float) columnCount - 1) * cellSize, 0, -((float) rowCount - 1) * cellSize) * 0.5f;
                 GameObject towerObject = (GameObject) Object.Instantiate(towerObjectSource, towerPos, Quaternion.identity);
                 TowerView towerView = towerObject.AddComponent<TowerView>();
                 towerView.Init(playerDataExt.towers[i], i, playerData.id, (GameVisualization) gameVisualization);

@@ -37,7 +37,7 @@ namespace GameVis.M3W {
 
         public EffectViewBase AddEffect(EffectType effectType, EffectData effectData) {
 			var effectPrefab = UnityEngine.Resources.Load<UnityEngine.GameObject>("M3W/EffectTypes/"+ effectData.type);
-            var effectGO = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(effectPrefab);
+            var effectGO = UnityEngine.Object.Instantiate(effectPrefab);
 		    EffectViewBase effectView;
 			switch (effectData.type) {
 				case "UnitShield":

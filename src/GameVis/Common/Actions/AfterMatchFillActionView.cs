@@ -28,10 +28,10 @@ namespace GameVis.Common.Actions {
 
 			foreach( var pair in data.elements ) {
 				var cp = pair.Key;
-				var emptyElement = gameVisualization.boardView.CreateElementView(pair.Value, cp);
-				emptyElement.transform.localScale = Vector3.zero;
-				gameVisualization.boardView.elements.Add(emptyElement);
-				_elements.Add(emptyElement);
+				var elementView = gameVisualization.boardView.CreateElementView(pair.Value, cp);
+				elementView.transform.localScale = Vector3.zero;
+				gameVisualization.boardView.elements.Add(elementView);
+				_elements.Add(elementView);
 			}
 
 			gameVisualization.boardView.SetDefaultHighlightMode();

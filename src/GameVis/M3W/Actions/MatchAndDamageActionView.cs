@@ -41,11 +41,11 @@ namespace GameVis.M3W.Actions {
 			foreach( MatchLineData m in data.matches ) {
 				GameObject projectilePrefab = ClientFramework.App.PrefabCache.Instance.GetPrefab("M3W/Projectiles/" + m.color + "Projectile");
 
-				Vector3 averageLineScreenPos = new Vector3();
+				Vector3 averageLinePos = new Vector3();
 				
 				foreach( CellPoint cp in m.matches ) {
 					CellView cell = gameVisualization.boardView.GetCell(cp);
-					averageLineScreenPos += cell.transform.position;
+					averageLinePos += cell.transform.position;
 
 					if( processedCells.Contains(cp) ) {
 						continue;
@@ -74,9 +74,9 @@ namespace GameVis.M3W.Actions {
 					_from[cp.z].Add(startPos);
 				}
 
-				averageLineScreenPos /= m.matches.Count;
-				averageLineScreenPos.y += 1;
-				Vector2 screenPos = RectTransformUtility.WorldToScreenPoint(Camera.main, averageLineScreenPos);
+				averageLinePos /= m.matches.Count;
+				averageLinePos.y += 1;
+				Vector2 screenPos = RectTransformUtility.WorldToScreenPoint(Camera.main, averageLinePos);
 				FX.ScoreEffect fx = ClientFramework.UI.UIElement.Create<FX.ScoreEffect>("M3W/FX/ScoreEffect",
 					null, false, true);
 				fx.Initialize(m.score.ToString(), screenPos);

@@ -16,7 +16,7 @@ namespace GameVis.M3W.PlayerControls
 	public class AppPlayerController : M3AppPlayerController
 	{
 		private PlayerControlsPanel _controlsPanel;
-		private SkillPlayerHandlerBase _skillPlayerHadler;
+		private SkillPlayerHandlerBase _skillPlayerHandler;
 
 		protected override bool Initialize()
 		{
@@ -65,10 +65,10 @@ namespace GameVis.M3W.PlayerControls
 
 		protected override void OnDisable()
 		{
-			if (_skillPlayerHadler != null)
+			if (_skillPlayerHandler != null)
 			{
-				_skillPlayerHadler.Dispose();
-				_skillPlayerHadler = null;
+				_skillPlayerHandler.Dispose();
+				_skillPlayerHandler = null;
 			}
 			base.OnDisable();
 		}
@@ -88,11 +88,11 @@ namespace GameVis.M3W.PlayerControls
 		{
 			if (!isActiveAndEnabled) return;
 
-			bool deactivateSkill = _skillPlayerHadler != null && _skillPlayerHadler.skillType == skillType;
-			if (_skillPlayerHadler != null)
+			bool deactivateSkill = _skillPlayerHandler != null && _skillPlayerHandler.skillType == skillType;
+			if (_skillPlayerHandler != null)
 			{
-				_skillPlayerHadler.Dispose();
-				_skillPlayerHadler = null;
+				_skillPlayerHandler.Dispose();
+				_skillPlayerHandler = null;
 			}
 
 			if (deactivateSkill)
@@ -106,73 +106,73 @@ namespace GameVis.M3W.PlayerControls
 			switch (skillType.id)
 			{
 				case "DamageOneUnit":
-					_skillPlayerHadler = new DamageOneUnitSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
-					_skillPlayerHadler.Start();
+					_skillPlayerHandler = new DamageOneUnitSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
+					_skillPlayerHandler.Start();
 					break;
 
 				case "DamageArea":
-					_skillPlayerHadler = new DamageAreaSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
-					_skillPlayerHadler.Start();
+					_skillPlayerHandler = new DamageAreaSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
+					_skillPlayerHandler.Start();
 					break;
 
 				case "RepaintOneUnit":
-					_skillPlayerHadler = new RepaintOneUnitSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
-					_skillPlayerHadler.Start();
+					_skillPlayerHandler = new RepaintOneUnitSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
+					_skillPlayerHandler.Start();
 					break;
 
 				case "PromoteOneUnit":
-					_skillPlayerHadler = new PromoteOneUnitSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
-					_skillPlayerHadler.Start();
+					_skillPlayerHandler = new PromoteOneUnitSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
+					_skillPlayerHandler.Start();
 					break;
 
 				case "DefenceLine":
-					_skillPlayerHadler = new DefenceLineSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
-					_skillPlayerHadler.Start();
+					_skillPlayerHandler = new DefenceLineSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
+					_skillPlayerHandler.Start();
 					break;
 
 				case "ShieldOneUnit":
-					_skillPlayerHadler = new ShieldOneUnitSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
-					_skillPlayerHadler.Start();
+					_skillPlayerHandler = new ShieldOneUnitSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
+					_skillPlayerHandler.Start();
 					break;
 
 				case "StunOneUnit":
-					_skillPlayerHadler = new StunOneUnitSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
-					_skillPlayerHadler.Start();
+					_skillPlayerHandler = new StunOneUnitSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
+					_skillPlayerHandler.Start();
 					break;
 
 				case "StunRow":
-					_skillPlayerHadler = new StunRowSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
-					_skillPlayerHadler.Start();
+					_skillPlayerHandler = new StunRowSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
+					_skillPlayerHandler.Start();
 					break;
 					
 				case "ShieldOneTower":
-					_skillPlayerHadler = new ShieldOneTowerSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
-					_skillPlayerHadler.Start();
+					_skillPlayerHandler = new ShieldOneTowerSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
+					_skillPlayerHandler.Start();
 					break;
 
 				case "RepairOneTower":
-					_skillPlayerHadler = new RepairOneTowerSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
-					_skillPlayerHadler.Start();
+					_skillPlayerHandler = new RepairOneTowerSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
+					_skillPlayerHandler.Start();
 					break;
 
 				case "SabotageOneTower":
-					_skillPlayerHadler = new SabotageOneTowerSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
-					_skillPlayerHadler.Start();
+					_skillPlayerHandler = new SabotageOneTowerSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
+					_skillPlayerHandler.Start();
 					break;
 
 				case "ShieldAllTowers":
-					_skillPlayerHadler = new ShieldAllTowersSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
-					_skillPlayerHadler.Start();
+					_skillPlayerHandler = new ShieldAllTowersSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
+					_skillPlayerHandler.Start();
 					break;
 
 				case "RepairAllTowers":
-					_skillPlayerHadler = new RepairAllTowersSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
-					_skillPlayerHadler.Start();
+					_skillPlayerHandler = new RepairAllTowersSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
+					_skillPlayerHandler.Start();
 					break;
 
 				case "SabotageAllTowers":
-					_skillPlayerHadler = new SabotageAllTowersSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
-					_skillPlayerHadler.Start();
+					_skillPlayerHandler = new SabotageAllTowersSkillPlayerHandler(skillType, (GameVisualization) gameVisualization);
+					_skillPlayerHandler.Start();
 					break;
 
 			}
@@ -190,10 +190,10 @@ namespace GameVis.M3W.PlayerControls
 		{
 			if (isDisposed) return;
 
-			if (_skillPlayerHadler != null)
+			if (_skillPlayerHandler != null)
 			{
-				_skillPlayerHadler.Dispose();
-				_skillPlayerHadler = null;
+				_skillPlayerHandler.Dispose();
+				_skillPlayerHandler = null;
 			}
 
 			if (_controlsPanel != null)

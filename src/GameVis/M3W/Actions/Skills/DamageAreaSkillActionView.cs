@@ -41,9 +41,9 @@ namespace GameVis.M3W.Actions.Skills
             _from = player.hero.transform.position + new Vector3(0, 2, 0);
             _elementsCount = 0;
             //Создание зарядов и уничтожения исходных прежних элементов
-            foreach (var kvp in actionData.cellResults)
+            foreach (var cellResult in actionData.cellResults)
             {
-                var cellPoint = kvp.cellPoint;
+                var cellPoint = cellResult.cellPoint;
                 var cellView = gameVisualization.boardView.GetCell(cellPoint);
                 _to.Add(cellView.transform.position);
                 var oldElementView = gameVisualization.boardView.GetElementOnCell(cellPoint);
@@ -100,11 +100,11 @@ namespace GameVis.M3W.Actions.Skills
             {
                 var actionData = (DamageAreaSkillApplyActionData)this.actionData;
                 //добавление новых элементов
-                foreach (var kvp in actionData.cellResults)
+                foreach (var cellResult in actionData.cellResults)
                 {
-                    if (kvp.newElement != null)
+                    if (cellResult.newElement != null)
                     {
-                        var newElementView = gameVisualization.boardView.CreateElementView(kvp.newElement, kvp.cellPoint);
+                        var newElementView = gameVisualization.boardView.CreateElementView(cellResult.newElement, cellResult.cellPoint);
                         gameVisualization.boardView.elements.Add(newElementView);
                     }
                 }
